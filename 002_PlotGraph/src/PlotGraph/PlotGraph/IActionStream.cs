@@ -1,0 +1,7 @@
+namespace PlotGraph
+{
+    internal interface IActionStream
+    {
+        string[] Get(int from);
+    }
+}

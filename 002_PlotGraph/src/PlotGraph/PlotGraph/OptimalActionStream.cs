@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace PlotGraph
+{
+    public class OptimalActionStream : ActionStream
+    {
+        public OptimalActionStream(string plotgraphPath, string positionPath) : base(plotgraphPath, positionPath) { }
+
+        protected override long GetNextFilePosition(int current, long lastFilePosition, string plotgraphPath)
+        {
+            if (lastFilePosition == -1)
+            {
+                return 0;
+            }
+            byte Comma = Convert.ToByte(',');
+            using (FileStream all = File.OpenRead(plotgraphPath))
+            {
+                byte[] buffer = new byte[2048];
+                all.Position = lastFilePosition;
+                int j = 0;
+                while (true)
+                {
+                    int b = all.ReadByte();
+                    if (b == -1)
+                    {
+                        return -1;
+                    }
+                    buffer[j] = (byte)b;
+                    string ss = Encoding.ASCII.GetString(buffer, j, 1);
+                    if (buffer[j] == 10)
+                    {
+
+                        long next = lastFilePosition + j;
+                        List<byte> thing = new List<byte>();
+                        while (true)
+                        {
+                            j++;
+                            int bb = all.ReadByte();
+                            if (bb == -1)
+                            {
+                                return -1;
+                            }
+                            thing.Add((byte)bb);
+                            if (thing.Last().Equals(Comma))
+                            {
+                                break;
+                            }
+                            if (thing.Last().Equals(-1))
+                            {
+                                break;
+                            }
+                        }
+                        long here = long.Parse(Encoding.ASCII.GetString(thing.ToArray(), 0, thing.Count-1));
+                        if (here >= current)
+                        {
+                            return next;
+                        }
+                    }
+                    j++;
+                }
+            }
+        }
+        public override string[] Get(int from)
+        {
+            List<string> lines = new List<string>();
+            using (FileStream all = File.OpenRead(plotgraphPath))
+            {
+                byte[] buffer = new byte[2048];
+
+                all.Position = positions[from];
+
+                int j = 0;
+                while (true)
+                {
+                    int b = all.ReadByte();
+                    if (b == -1)
+                    {
+                        break;
+                    }
+                    buffer[j] = (byte)b;
+                    if (buffer[j] == 10)
+                    {
+                        if (j > 0)
+                        {
+                            string l = Encoding.ASCII.GetString(buffer, 0, j);
+                            if (!l.Substring(0, l.IndexOf(',')).Equals(from.ToString()))
+                            {
+                                break;
+                            }
+                            else
+                            {
+                                lines.Add(l);
+                            }
+                        }
+                        j = -1;
+                    }
+                    j++;
+                }
+            }
+            return lines.ToArray();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+namespace PlotGraph
+{
+    public class PlotGraphException : Exception
+    {
+        public PlotGraphException(string msg) : base("@Plotgraph definition problem: " + msg) { }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Library
+{
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+
+    public class UnityActionTranslator : Translator
+    {
+        public UnityActionTranslator(string path) : base(path) { }
+        protected override IEnumerable<Action> Actions()
+        {
+            if (!Directory.Exists(path)) yield break;
+            foreach (string file in Directory.GetFiles(path))
+            {
+                if (file.Contains("meta")) continue;
+                yield return new MicroAction(file.Substring(file.LastIndexOf('\\') + 1, file.LastIndexOf('.') - file.LastIndexOf('\\') - 1), File.ReadAllLines(file).Where(z => z.Contains("<type>")).Select(ParseArgument).ToList());
+            }
+        }
+        private Argument ParseArgument(string z) { return new Argument(collection[z.Substring(z.IndexOf('>') + 1, z.LastIndexOf('<') - z.IndexOf('>') - 1)]); }
+    }
+}

@@ -1,0 +1,89 @@
+using Library;
+using SimpleJSON;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Action = Library.Action;
+
+namespace Correlator {
+    public class JsonReader {
+
+        private JSONNode CheckFile(string path){
+            JSONNode node;
+            if(File.Exists(path)){
+                if (!path.EndsWith(".json")) {
+                    throw new FormatException("The selected file is not in json format.");
+                }
+                node = JSON.Parse(File.ReadAllText(path));
+            } else {
+                throw new InvalidOperationException("The specified file does not exist.");
+            }
+            return node;
+        }
+
+        public List<Sequence<MacroAction>> Parse(string path, IEnumerable<Action> operators, IEnumerable<Action> actions, out string player) {
+            return Parse(CheckFile(path), operators, actions, out player);
+        }
+
+        private List<Sequence<MacroAction>> Parse(JSONNode node, IEnumerable<Action> operators, IEnumerable<Action> actions, out string player){
+            if (node != null) {
+                var sequence = new List<Sequence<MacroAction>>();
+                //determine operator for each action
+                player = node.AsObject["player"];
+                foreach (JSONNode op in node.AsObject["bindings"].AsArray) {
+                    if (operators.Any(z => z.name.Equals(op["operator"].Value))) {
+                        sequence.Add(new Sequence<MacroAction>((MacroAction)operators.Single(x => x.name.Equals((string)op["operator"]))));
+                        AddActions(op, sequence.Last(), actions);
+
+                    }
+                }
+                return sequence;
+            }
+            player = null;
+            return new List<Sequence<MacroAction>>();
+        }
+
+        private void AddActions<T>(JSONNode op, Sequence<T> sequence, IEnumerable<Action> actions) {
+            foreach (JSONNode action in op["actions"].AsArray) {
+                if (actions.Any(z => z.name.Equals(action["name"].Value))) {
+                    sequence.Add(new UAction((MicroAction)actions.Single(x => x.name.Equals(action["name"].Value))));
+                    AddBindings(action["arguments"], sequence.steps.Last(), sequence.header is MacroAction ? (sequence.header as MacroAction).name : sequence.header.ToString());
+                }
+            }
+        }
+
+        private void AddBindings(JSONNode action, UAction uAction, Library.MacroAction op) {
+            for (int i = 0; i < Math.Min(uAction.action.args.Count(), action.AsArray.Count); i++) {
+                int test = 0;
+                if (int.TryParse(action.AsArray[i].Value, out test)) {
+                    if(test < op.args.Count() && op.args.ElementAt(test).Matches(uAction[i].argument)){
+                        uAction[i].Binding(test);
+                    }
+                } else {
+                    uAction[i].Binding(action.AsArray[i].Value);
+                }
+            }
+        }
+
+        private void AddBindings(JSONNode action, UAction uAction, string op) {
+            for (int i = 0; i < Math.Min(uAction.action.args.Count(), action.AsArray.Count); i++) {
+                uAction[i].Binding(action.AsArray[i].Value);
+            }
+        }
+
+        internal List<Sequence<string>> ParseInput(string bindings, IEnumerable<Action> actions) {
+            JSONNode node = CheckFile(bindings);
+            if (node != null) {
+                var sequence = new List<Sequence<string>>();
+                foreach (JSONNode op in node.AsObject["bindings"].AsArray) {
+                    sequence.Add(new Sequence<string>(op["operator"].Value));
+                    AddActions(op, sequence.Last(), actions);
+
+                }
+                return sequence;
+            }
+            return new List<Sequence<string>>();
+        }
+    }
+}

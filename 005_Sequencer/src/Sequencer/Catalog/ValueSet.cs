@@ -1,0 +1,7 @@
+namespace Medium
+{
+    public interface ValueSet
+    {
+        // Interface to work with catalog data structures
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Renlavex.Actions
+{
+    class StatusException : Exception
+    {
+        public StatusException(string msg) : base(msg) { }
+    }
+}

@@ -1,0 +1,61 @@
+using Renlavex.Entities;
+using Renlavex.Extensions;
+using UnityEngine;
+
+namespace Renlavex.Actions
+{
+    using UI;
+
+    public class AddToList : Action
+    {
+        /// <summary>
+        /// target
+        /// </summary>
+        private string objName;
+
+        public override string Name => "AddToList";
+        public override int ArgumentCount => 1;
+
+        /// <summary>
+        /// Holds description
+        /// </summary>
+        private string description = string.Empty;
+
+        [Arguments(typeof(Entity))]
+        public AddToList(params string[] arguments):base(arguments)
+        {
+            this.objName = arguments[0];
+            if (arguments.Length > 1) this.description = arguments[1];
+        }
+        /// <summary>
+        /// Responsible for activation
+        /// </summary>
+        protected override void OnStart()
+        {
+            ListScript list = UIManager.list;
+
+            if (list)
+            {
+                GameObject obj = list.GetComponent<ListScript>().Add(this.objName, this.description);
+                var findObj = Place.Find(this.objName);
+                if (findObj != null)
+                {
+                    var findButtons = findObj.Interactable();
+                    if (findButtons != null)
+                    {
+                        var selected = string.Empty;
+                        var buttons = findButtons.GetButtons(out selected);
+                        foreach (Interactable.Button button in buttons)
+                        {
+                            obj.Interactable().Enable(button.name, button.icon, button.description, button.name == selected);
+                        }
+                    }
+                }
+
+                
+                Succeed();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,23 @@
+using Renlavex.Entities;
+using UnityEngine;
+
+namespace Renlavex.Actions
+{
+    using UI;
+
+    public class ClearDialog : Action
+    {
+        public override string Name => "ClearDialog";
+
+        public override int ArgumentCount => 0;
+
+        protected override void OnStart()
+        {
+            UIManager.dialog?.Clear();
+            
+            Succeed();
+        }
+        
+
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Renlavex.Actions
+{
+    interface
+        IOptional
+    {
+        Type Get();
+    }
+}

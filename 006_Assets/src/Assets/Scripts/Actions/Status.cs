@@ -1,0 +1,10 @@
+namespace Renlavex.Actions
+{
+    public enum Status
+    {
+        Ready,
+        Running,
+        Succeeded,
+        Failed
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEditor;
+using UnityEngine;
+
+namespace Renlavex.Entities
+{
+    public class SFX : MonoBehaviour
+    {
+        [SerializeField]
+        private List<AudioClip> list = null;
+
+        public void OnValidate()
+        {
+            list = new List<AudioClip>();
+
+            var prefabs = Assets.Load<AudioClip>("Assets/SFX", "*.prefab", System.IO.SearchOption.AllDirectories);
+            list.AddRange(Assets.Load<AudioClip>("Assets/SFX", "*.mp3", System.IO.SearchOption.AllDirectories));
+            list.AddRange(Assets.Load<AudioClip>("Assets/SFX", "*.wav", System.IO.SearchOption.AllDirectories));
+        }
+        internal AudioClip Get(string sound)
+        {
+            return list.FirstOrDefault(z => z.name.ToUpper().Equals(sound.ToUpper()));
+        }
+
+        internal bool Contains(string sound)
+        {
+            return list.Any(z => z.name.ToUpper().Equals(sound.ToUpper()));
+        }
+    }
+}

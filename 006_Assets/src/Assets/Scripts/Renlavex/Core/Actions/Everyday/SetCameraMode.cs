@@ -1,0 +1,60 @@
+using System;
+using Renlavex.Controls;
+using Renlavex.Extensions;
+using Cinemachine;
+
+namespace Renlavex.Actions {
+    [Serializable]
+    public class SetCameraMode : Action {
+        public override string Name => "SetCameraMode";
+        public override int ArgumentCount => 1;
+
+        private string target;
+        private bool canSucceed;
+
+        public SetCameraMode(params string[] arguments) : base(arguments) {
+            target = arguments[0].ToLower();
+            if (target != "track" &&
+                target != "follow" &&
+                target != "focus")
+                throw new ActionArgumentException(this, "Specified camera mode does not exist");
+        }
+
+        protected override void OnStart() {
+            CameraControl.mostRecentTransition = this;
+            CameraControl.Subscribe += () => { if (Status == Status.Running) Succeed(); };
+            CameraControl.OnCut().AddListener(Cut);
+            CameraControl.OnBlend().AddListener(Blend);
+            if (target == "track") CameraControl.Mode = CameraControl.CameraMode.Track;
+            else if (target == "follow") CameraControl.Mode = CameraControl.CameraMode.Follow;
+            else if (target == "focus") CameraControl.Mode = CameraControl.CameraMode.Focus;
+        }
+
+        private void Blend(ICinemachineCamera arg0, ICinemachineCamera arg1) {
+            canSucceed = true;
+        }
+
+        private void Cut(CinemachineBrain arg0) {
+            canSucceed = true;
+        }
+
+        protected override void OnUpdate() {
+            if (Status == Status.Running) {
+                if (CameraControl.mostRecentTransition != this || (canSucceed && CameraControl.ActiveBlend == null)) Succeed();
+            }
+        }
+
+        protected override void OnSucceed() {
+            CameraControl.OnCut().RemoveListener(Cut);
+            CameraControl.OnBlend().RemoveListener(Blend);
+            CameraControl.Subscribe -= Succeed;
+            if (CameraControl.mostRecentTransition == this) CameraControl.mostRecentTransition = null;
+        }
+
+        protected override void OnStop() {
+            CameraControl.OnCut().RemoveListener(Cut);
+            CameraControl.OnBlend().RemoveListener(Blend);
+            CameraControl.StopTransition();
+        }
+    }
+}

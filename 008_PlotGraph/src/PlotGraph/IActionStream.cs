@@ -1,0 +1,7 @@
+namespace PlotGraph
+{
+    interface IActionStream
+    {
+        string[] Get(int from);
+    }
+}
