@@ -13,7 +13,7 @@ namespace Library
             foreach (string file in Directory.GetFiles(path))
             {
                 if (file.Contains("meta")) continue;
-                yield return new MicroAction(file.Substring(file.LastIndexOf('\\') + 1, file.LastIndexOf('.') - file.LastIndexOf('\\') - 1), File.ReadAllLines(file).Where(z => z.Contains("<type>")).Select(ParseArgument).ToList());
+                yield return new MicroAction(file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1, file.LastIndexOf('.') - file.LastIndexOf(Path.DirectorySeparatorChar) - 1), File.ReadAllLines(file).Where(z => z.Contains("<type>")).Select(ParseArgument).ToList());
             }
         }
         private Argument ParseArgument(string z) { return new Argument(collection[z.Substring(z.IndexOf('>') + 1, z.LastIndexOf('<') - z.IndexOf('>') - 1)]); }

@@ -1,0 +1,4 @@
+/// <type>Character</type>
+/// <type>Character</type>
+/// <type>Item</type>
+class Give {}

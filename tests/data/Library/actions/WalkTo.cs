@@ -1,0 +1,3 @@
+/// <type>Character</type>
+/// <type>Place</type>
+class WalkTo {}
