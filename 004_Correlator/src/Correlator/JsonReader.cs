@@ -48,7 +48,9 @@ namespace Correlator {
             foreach (JSONNode action in op["actions"].AsArray) {
                 if (actions.Any(z => z.name.Equals(action["name"].Value))) {
                     sequence.Add(new UAction((MicroAction)actions.Single(x => x.name.Equals(action["name"].Value))));
-                    AddBindings(action["arguments"], sequence.steps.Last(), sequence.header is MacroAction ? (sequence.header as MacroAction).name : sequence.header.ToString());
+                    sequence.steps.Last().primary = (string)action["primary"] == "true";
+                    if (sequence.header is MacroAction) AddBindings(action["arguments"], sequence.steps.Last(), sequence.header as MacroAction);
+                    else AddBindings(action["arguments"], sequence.steps.Last(), sequence.header.ToString());
                 }
             }
         }

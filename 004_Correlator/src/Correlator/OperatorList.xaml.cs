@@ -1,3 +1,4 @@
+using Library;
 using System;
 using System.Windows;
 using System.Windows.Controls;
