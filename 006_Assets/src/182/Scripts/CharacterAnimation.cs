@@ -42,7 +42,7 @@ namespace Renlavex.Controls
             animator.SetBool("Getup", getup);
         }
 
-        public enum AnimationExitEvent { OnStart, OnNoTransitionOrFullyFinished, OnFinished, OnTwoPartAnimationFinished };
+        public enum AnimationExitEvent { OnStart, OnNoTransitionOrFullyFinished, OnFinished, OnTwoPartAnimationFinished, None };
 
         public Dictionary<int, Action<AnimationExitEvent>> OnAnimationFinished = new Dictionary<int, Action<AnimationExitEvent>>();
 

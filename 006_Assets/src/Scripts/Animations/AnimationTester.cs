@@ -11,7 +11,7 @@ namespace Renlavex.Controls
         public float deathTime = .5f;
         void Update() {
             Time.timeScale = timeScale;
-            if (Input.GetMouseButtonDown(0))
+            if (UnityEngine.Input.GetMouseButtonDown(0))
             {
                 if(character1) character1.Play(animationName1, -1, 0);
                     if(character2) Invoke(nameof(Character2Play),deathTime);

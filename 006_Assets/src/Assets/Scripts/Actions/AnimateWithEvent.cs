@@ -64,7 +64,7 @@ namespace Renlavex.Actions
 
         protected override void OnStart()
         {
-            character = Place.Find(characterName).Character();
+            character = Entities.Place.Find(characterName).Character();
             character.Animate(this.animation, HandleEvents, true);
             this.timedOut = Time.time + this.timeout;
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Cinemachine;
+using Renlavex.Extensions;
 
 namespace Renlavex.Entities
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Renlavex.Actions;
 using Renlavex.Api;
+using Renlavex.Controls;
 using Renlavex.Extensions;
 
 namespace Renlavex.Entities

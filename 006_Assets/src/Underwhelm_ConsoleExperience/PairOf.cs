@@ -1,0 +1,17 @@
+namespace ConsoleExperienceManager
+{
+    /// <summary>
+    /// Two values kept together, e.g. a built-in experience manager's variable name and its values.
+    /// </summary>
+    class Pair<T1, T2>
+    {
+        public T1 First { get; set; }
+        public T2 Second { get; set; }
+
+        public Pair(T1 first, T2 second)
+        {
+            First = first;
+            Second = second;
+        }
+    }
+}
