@@ -40,11 +40,14 @@ static partial class Program
 
     static void Main()
     {
+        if (Tools(Environment.GetCommandLineArgs())) return; // --editor, --customize (Editor.cs)
         BuildScene();
         foreach (var place in places) PlacePrefab(place.Key, place.Value);
         foreach (string name in bodies) BodyPrefab(name);
         foreach (string name in items) ItemPrefab(name);
         UIPrefabs();
+        InterfaceScene(); // the interface's parts, its console view and the device commands wait, link (Interface.cs)
+        StoryPrefabs();
 
         EditorApplication.isPlaying = true;
         new GameObject("ActionManager").AddComponent<ActionManager>();
@@ -61,6 +64,7 @@ static partial class Program
             last = now;
             Thread.Sleep(10);
         }
+        Report();
         Environment.Exit(0); // also ends the built-in experience managers' threads
     }
 
@@ -167,6 +171,7 @@ static partial class Program
 
     static void Device(string command)
     {
+        if (InterfaceDevice(command)) return;
         string[] parts = command.Trim().Split(new[] { ' ' }, 2);
         if (parts.Length < 2) return;
         switch (parts[0])

@@ -1,6 +1,6 @@
 // Stand-in for Unity's navigation (UnityEngine.AI.NavMeshAgent, NavMeshObstacle). There is no baked nav mesh:
-// the whole world is walkable and an agent walks straight to its destination at its speed, facing where it goes,
-// and stops within its stopping distance (Engine.Tick moves it each frame).
+// the whole ground the agent stands on is walkable and an agent walks straight to its destination (at its own
+// height) at its speed, facing where it goes, and stops within its stopping distance (Engine.Tick moves it each frame).
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -19,7 +19,7 @@ namespace UnityEngine.AI
         public bool SetDestination(Vector3 target)
         {
             if (!live) return false;
-            this.target = target;
+            this.target = new Vector3(target.x, transform.position.y, target.z);
             hasPath = true;
             velocity = Heading() * speed;
             return true;

@@ -238,13 +238,13 @@ namespace Renlavex.Api
                                   "SetSkinColor(Player, 8)",
                                   "SetAge(Player, 30)",
                                   "SetWeight(Player, 100)",
-                                  "ChangeClothing(Player, PeasantMale)",
+                                  "SetClothing(Player, PeasantMale)",
                                   "SetPosition(Player, Test)" };
         }
         private string[] NPC()
         {
             return new string[] { "CreateCharacter(NPC, F)",
-                                  "ChangeClothing(NPC, Peasant)",
+                                  "SetClothing(NPC, Peasant)",
                                   "SetHairStyle(NPC, Shoulder)",
                                   "SetSkinColor(NPC, 3)",
                                   "SetAge(NPC, 50)",

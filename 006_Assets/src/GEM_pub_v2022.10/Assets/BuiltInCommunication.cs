@@ -86,7 +86,7 @@ namespace ConsoleExperienceManager {
                 if (line == "") {
                     // Do nothing
                 } else if (line == "succeeded CreateCharacter(Player, F)") {
-                    Console.WriteLine("start ChangeClothing(Player, Noble)");
+                    Console.WriteLine("start SetClothing(Player, Noble)");
                     Console.WriteLine("start SetHairStyle(Player, Ponytail)");
                     Console.WriteLine("start SetPosition(Player, Blacksmith)");
 

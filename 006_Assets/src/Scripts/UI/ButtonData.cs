@@ -77,7 +77,7 @@ namespace Renlavex.UI {
             this.renderDetail = renderDetail;
             this.render = new RenderTexture(512, 512, 100);
             this.render.name = name;
-            ui.GetComponentInChildren<RadialMenuButton>().Set(this);
+            ui.GetComponentInChildren<RadialMenuButton>(true).Set(this);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Renlavex.UI {
             : this(prefab, parent, leftClick, rightClick, name, description, descriptionText) {
             iconName = icon;
             this.descriptionText2 = descriptionText2;
-            ui.GetComponentInChildren<RadialMenuButton>().Set(this);
+            ui.GetComponentInChildren<RadialMenuButton>(true).Set(this);
         }
 
         internal void ShowDescription(bool show = true) {

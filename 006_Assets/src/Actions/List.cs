@@ -1,0 +1,55 @@
+using Renlavex.Entities;
+using Renlavex.UI;
+
+namespace Renlavex.Actions
+{
+    /// <summary>
+    /// Shows the list (UIManager.list) of what AddToList put in it, with its owner in focus and a description.
+    /// </summary>
+    public class ShowList : Action
+    {
+        public override string Name => "ShowList";
+        public override int ArgumentCount => 2;
+
+        [Arguments(typeof(Entity), typeof(string))]
+        public ShowList(params string[] arguments) : base(arguments) { }
+
+        protected override void OnStart()
+        {
+            UIManager.list.Show(Place.Find(Arguments[0]), Arguments[1]);
+            Succeed();
+        }
+    }
+
+    /// <summary>
+    /// Hides the list and the radial menu opened from it.
+    /// </summary>
+    public class HideList : Action
+    {
+        public override string Name => "HideList";
+        public override int ArgumentCount => 0;
+
+        protected override void OnStart()
+        {
+            UIManager.list.Hide();
+            Succeed();
+        }
+    }
+
+    /// <summary>
+    /// Takes an entity's entry out of the list.
+    /// </summary>
+    public class RemoveFromList : Action
+    {
+        public override string Name => "RemoveFromList";
+        public override int ArgumentCount => 1;
+
+        public RemoveFromList(params string[] arguments) : base(arguments) { }
+
+        protected override void OnStart()
+        {
+            UIManager.list.Remove(Arguments[0]);
+            Succeed();
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests.Game
+{
+    /// <summary>
+    /// The story actions G2-G9 through the host: an experience manager script (data/act) with two characters, the place
+    /// Tavern (a door, a chair, a bed and a table) and items sends each action once its predecessor has ended.
+    /// </summary>
+    public class StoryActionTests
+    {
+        static string Script(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "act", name);
+
+        static string[] Lines(string output) => output.Split('\n').Select(z => z.Trim()).ToArray();
+
+        [Fact]
+        public void EveryStoryActionSucceeds()
+        {
+            string[] actions = Regex.Matches(File.ReadAllText(Script("story.sh")), "\"([A-Z]\\w*\\([^\"$]*\\))\"").Cast<Match>().Select(z => z.Groups[1].Value).ToArray();
+            string output = GameHost.Run("external", "sh", Script("story.sh"), seconds: 240);
+            string[] lines = Lines(output);
+            Func<string, int> at = line => Array.IndexOf(lines, line);
+
+            Assert.Equal(65, actions.Length);
+            foreach (string action in actions.Take(actions.Length - 1))
+                Assert.True(at("succeeded " + action) > at("started " + action) && at("started " + action) >= 0, action);
+            Assert.DoesNotContain(lines, z => z.StartsWith("failed ") || z.StartsWith("error "));
+            // Walking reports the arrival at the position it ends at; the taken coin ends in Tom's hand; Anna sits.
+            Assert.InRange(at("input arrived Tom position Tavern.Corner"), at("started WalkTo(Tom, Tavern.Corner)"), at("succeeded WalkTo(Tom, Tavern.Corner)"));
+            Assert.Contains("Scene: Tavern/Tom/hand_l/palm/Coin", lines);
+            Assert.Contains("Scene: Tavern/Anna at (303.0, 0.0, 2.0), standing False", lines);
+            Assert.Contains("Scene: Limbo/Sword", lines); // sheathed
+        }
+
+        [Fact]
+        public void MistakesComeBackWithTheCodesMessagesAndTheGameGoesOn()
+        {
+            string output = GameHost.Run("external", "sh", Script("mistakes.sh"), seconds: 120);
+            string[] lines = Lines(output);
+            string[] errors = lines.Where(z => z.StartsWith("error ")).ToArray();
+
+            Assert.Equal(new[]
+            {
+                "error The specified body type does not exist", "error Specified item type does not exist: Gem",
+                "error Specified outfit does not exist: Pirate", "error Specified hairstyle does not exist: Mohawk",
+                "error Target must be in the same place as the character: Yard.Table", "error Specified argument must be an item: Anna",
+                "error Target must not be the same entity", "error Specified effect does not exist: sparkles",
+                "error The specified sound effect does not exist: Trumpet", "error The specified sound effect does not exist: Trumpet",
+                "error Specified camera mode does not exist"
+            }, errors);
+            Assert.Contains("failed Sit(Tom, Tavern.Chair)", lines);
+            Assert.Contains("Sit(Tom, Tavern.Chair): The chair is already occupied by another entity", output);
+            Assert.Contains("succeeded Wave(Tom)", lines);
+            Assert.Contains("started Quit()", lines);
+        }
+    }
+}
