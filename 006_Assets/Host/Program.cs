@@ -48,6 +48,7 @@ static partial class Program
         UIPrefabs();
         InterfaceScene(); // the interface's parts, its console view and the device commands wait, link (Interface.cs)
         StoryPrefabs();
+        StoryPaths(); // ground, door bodies, path-end areas (Paths.cs)
 
         EditorApplication.isPlaying = true;
         new GameObject("ActionManager").AddComponent<ActionManager>();
@@ -165,7 +166,7 @@ static partial class Program
             icon.AddComponent<RawImage>();
             button.AddComponent<RadialMenuButton>().icon = icon;
         }
-        Resources.Load<GameObject>("ListButton").AddComponent<Interactable>();
+        Engine.Validate(Resources.Load<GameObject>("ListButton").AddComponent<Interactable>().gameObject);
         Prefab("ClickParticle").AddComponent<DestroyAfter>();
     }
 
@@ -197,6 +198,7 @@ static partial class Program
         }
         var data = new PointerEventData(EventSystem.current) { button = (PointerEventData.InputButton)button };
         if (ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler)) return;
+        CameraControl.MainCamera.transform.LookAt(target.transform); // the view turns to it (in follow mode the mouse turns the view)
         UnityEngine.Input.SetMousePosition(CameraControl.MainCamera.WorldToScreenPoint(target.transform.position));
         UnityEngine.Input.SetMouseButton(button, true);
         UnityEngine.Input.SetMouseButton(button, false);

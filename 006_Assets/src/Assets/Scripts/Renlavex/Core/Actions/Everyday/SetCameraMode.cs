@@ -40,7 +40,7 @@ namespace Renlavex.Actions {
 
         protected override void OnUpdate() {
             if (Status == Status.Running) {
-                if (CameraControl.mostRecentTransition != this || (canSucceed && CameraControl.ActiveBlend == null)) Succeed();
+                if (CameraControl.mostRecentTransition != this || !CameraControl.Target || (canSucceed && CameraControl.ActiveBlend == null)) Succeed();
             }
         }
 
