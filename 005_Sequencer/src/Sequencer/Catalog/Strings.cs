@@ -11,7 +11,7 @@ namespace Medium
     public class Strings : Dictionary<string, string>
     {
         private const string delimiter = "@";
-        private string path = "\\strings.txt";
+        private string path = Path.DirectorySeparatorChar + "strings.txt";
 
         public Strings()
         {
