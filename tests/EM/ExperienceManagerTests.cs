@@ -76,7 +76,7 @@ namespace Tests.EM
         public void Dispose()
         {
             if (!process.HasExited) process.Kill();
-            process.WaitForExit();
+            process.WaitForExit(10000);
             Directory.Delete(dir, true);
         }
     }

@@ -33,9 +33,9 @@ namespace Tests.Game
             var errors = host.StandardError.ReadToEndAsync();
             host.StandardInput.Write(input);
             host.StandardInput.Close();
-            string output = host.StandardOutput.ReadToEnd();
+            var output = host.StandardOutput.ReadToEndAsync();
             if (!host.WaitForExit(60000)) host.Kill();
-            return output + errors.Result;
+            return output.Result + errors.Result;
         }
 
         // What the host printed for one command (up to the next one).

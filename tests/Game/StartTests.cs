@@ -37,7 +37,7 @@ namespace Tests.Game
             while (!host.HasExited && clock.Elapsed.TotalSeconds < seconds && (until == null || !Text(output).Contains(until)))
                 System.Threading.Thread.Sleep(50);
             if (!host.HasExited) host.Kill();
-            host.WaitForExit();
+            host.WaitForExit(10000);
             string replies = Path.Combine(folder, "replies.txt");
             lock (output) output.Append(File.Exists(replies) ? File.ReadAllText(replies) : "");
             Directory.Delete(folder, true);
