@@ -10,7 +10,6 @@ namespace UnityEngine.AI
         Vector3 target;
 
         public bool hasPath { get; private set; }
-        public bool pathPending => false;
         public bool isOnNavMesh => live;
         public Vector3 velocity { get; private set; }
         public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
@@ -26,7 +25,6 @@ namespace UnityEngine.AI
         }
 
         public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
-        public bool Warp(Vector3 newPosition) { ResetPath(); transform.position = newPosition; return true; }
 
         Vector3 Heading() => (target - transform.position).normalized;
 
@@ -46,7 +44,6 @@ namespace UnityEngine.AI
 
     public class NavMeshObstacle : Behaviour
     {
-        public bool carving;
         public Vector3 center, size = Vector3.one;
     }
 }

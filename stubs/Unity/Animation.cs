@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         public string functionName = "", stringParameter = "";
         public float time, floatParameter;
-        public int intParameter;
     }
 
     public class AnimationClip : Object
@@ -56,8 +55,6 @@ namespace UnityEngine
         public bool loop { get; internal set; }
         public int shortNameHash => Animator.StringToHash(name ?? "");
         public int fullPathHash => Animator.StringToHash("Base Layer." + name);
-        public int nameHash => fullPathHash;
-        public bool IsName(string n) => n == name || n == "Base Layer." + name;
     }
 
     public class Animator : Behaviour
@@ -66,7 +63,6 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController;
         public float speed = 1f;
-        public bool applyRootMotion;
         // No root motion in the stand-in.
         public Vector3 deltaPosition => Vector3.zero;
         public Quaternion deltaRotation => Quaternion.identity;
@@ -87,7 +83,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public void SetTrigger(string name) { if (!triggers.Contains(name)) triggers.Add(name); }
         public void ResetTrigger(string name) => triggers.Remove(name);
 

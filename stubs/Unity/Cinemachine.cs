@@ -45,7 +45,6 @@ namespace Cinemachine
     public class CinemachineStateDrivenCamera : CinemachineVirtualCameraBase
     {
         public Transform m_LookAt, m_Follow;
-        public Animator m_AnimatedTarget;
         public override Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
         public override Transform Follow { get => m_Follow; set => m_Follow = value; }
     }
@@ -65,7 +64,6 @@ namespace Cinemachine
         public float Duration { get; }
         public float TimeInBlend { get; internal set; }
         public float BlendWeight => Duration > 0 ? Mathf.Clamp01(TimeInBlend / Duration) : 1f;
-        public bool IsComplete => TimeInBlend >= Duration;
         public CinemachineBlend(ICinemachineCamera a, ICinemachineCamera b, float duration) { CamA = a; CamB = b; Duration = duration; }
     }
 
@@ -79,9 +77,7 @@ namespace Cinemachine
         public VcamActivatedEvent m_CameraActivatedEvent = new VcamActivatedEvent();
 
         CinemachineVirtualCameraBase active;
-        public ICinemachineCamera ActiveVirtualCamera => active;
         public CinemachineBlend ActiveBlend { get; private set; }
-        public bool IsBlending => ActiveBlend != null;
 
         internal override void Switched() { base.Switched(); if (!live) { active = null; ActiveBlend = null; } }
 

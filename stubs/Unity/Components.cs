@@ -50,7 +50,6 @@ namespace UnityEngine
         public Material[] sharedMaterials = new Material[0];
         public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
         public Material material { get => sharedMaterials.FirstOrDefault(); set => sharedMaterials = new[] { value }; }
-        public Material sharedMaterial { get => material; set => material = value; }
     }
 
     public class MeshRenderer : Renderer { }

@@ -117,7 +117,6 @@ namespace UnityEditor
     public static class Selection
     {
         public static Object[] objects { get; set; } = new Object[0];
-        public static Object activeObject { get => objects.FirstOrDefault(); set => objects = value == null ? new Object[0] : new[] { value }; }
         public static string[] assetGUIDs => objects.Select(AssetDatabase.GetAssetPath).Where(p => p != "").Select(AssetDatabase.AssetPathToGUID).ToArray();
     }
 

@@ -22,7 +22,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
-        internal class Timer { public MonoBehaviour owner; public string method; public float at, repeat; }
+        internal class Timer { public MonoBehaviour owner; public string method; public float at; }
 
         public static void Tick(float deltaTime)
         {
@@ -43,7 +43,7 @@ namespace UnityEngine
             {
                 if (!t.owner) { invokes.Remove(t); continue; }
                 if (Time.time < t.at) continue;
-                if (t.repeat > 0) t.at += t.repeat; else invokes.Remove(t);
+                invokes.Remove(t);
                 Send(t.owner, t.method);
             }
             foreach (Coroutine c in routines.ToArray())

@@ -5,6 +5,5 @@ namespace cakeslice
     public class Outline : UnityEngine.MonoBehaviour
     {
         public int color;
-        public bool eraseRenderer;
     }
 }

@@ -22,13 +22,11 @@ namespace TMPro
         internal string id, linkText;
         internal int line;
         public string GetLinkID() => id;
-        public string GetLinkText() => linkText;
     }
 
     public class TMP_TextInfo
     {
         public TMP_LinkInfo[] linkInfo;
-        public int linkCount => linkInfo.Length;
         public int lineCount;
 
         internal TMP_TextInfo(string text)

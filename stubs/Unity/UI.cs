@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI (UnityEngine.UI: Text, Image, RawImage, Button; UnityEngine.EventSystems: EventSystem,
 // EventTrigger, PointerEventData, the pointer handler interfaces and ExecuteEvents; UnityEngine.Events: UnityEvent;
-// UnityEngine: Canvas, RectTransform, Rect, Sprite). Nothing is laid out or drawn; the parts keep their values and
+// UnityEngine: Canvas, RectTransform, Rect). Nothing is laid out or drawn; the parts keep their values and
 // pointer events reach their handlers through ExecuteEvents.Execute (how a host clicks).
 using System;
 using System.Collections.Generic;
@@ -60,11 +60,6 @@ namespace UnityEngine
         public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-    }
-
     public class RectTransform : Transform
     {
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
@@ -78,14 +73,10 @@ namespace UnityEngine
         public bool interactable = true, blocksRaycasts = true;
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode;
         public Camera worldCamera;
-        public float scaleFactor = 1f;
-        public int sortingOrder;
     }
 }
 
@@ -110,7 +101,6 @@ namespace UnityEngine.EventSystems
         public enum InputButton { Left, Right, Middle }
         public InputButton button;
         public Vector2 position;
-        public int clickCount = 1;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
@@ -125,10 +115,6 @@ namespace UnityEngine.EventSystems
     {
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
         public static EventFunction<IPointerClickHandler> pointerClickHandler => (h, d) => h.OnPointerClick((PointerEventData)d);
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler => (h, d) => h.OnPointerEnter((PointerEventData)d);
-        public static EventFunction<IPointerExitHandler> pointerExitHandler => (h, d) => h.OnPointerExit((PointerEventData)d);
-        public static EventFunction<IPointerDownHandler> pointerDownHandler => (h, d) => h.OnPointerDown((PointerEventData)d);
-        public static EventFunction<IPointerUpHandler> pointerUpHandler => (h, d) => h.OnPointerUp((PointerEventData)d);
 
         // Calls the handlers of the target's active and enabled components; true when there was one.
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
@@ -167,9 +153,7 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public Canvas canvas => GetComponentInParent<Canvas>();
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -182,8 +166,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class RawImage : MaskableGraphic

@@ -46,7 +46,7 @@ click Grandmother
             Func<string, int, int> after = (line, from) => Array.IndexOf(lines, line, from + 1);
 
             foreach (string shown in new[] {
-                "MainMenu shown: The Medicine [Start, Credits, Quit]", "Credits shown: Made by us\\nThanks for playing",
+                "MainMenu shown: Renlavex [Start, Credits, Quit]", "Credits shown: ",
                 "Narration shown: LEFT click on a highlighted character. RIGHT click to choose an action.",
                 "Dialog shown: I am growing weaker, go to the market.\\n<link=Grandma><color=blue>I will not let you down, Grandma!</color></link> | left: Player | right: Grandmother",
                 "List shown: Player: Inventory [Medicine]", "RadialMenu shown: [Talk, Hug]" })

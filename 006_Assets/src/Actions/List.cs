@@ -35,21 +35,4 @@ namespace Renlavex.Actions
             Succeed();
         }
     }
-
-    /// <summary>
-    /// Takes an entity's entry out of the list.
-    /// </summary>
-    public class RemoveFromList : Action
-    {
-        public override string Name => "RemoveFromList";
-        public override int ArgumentCount => 1;
-
-        public RemoveFromList(params string[] arguments) : base(arguments) { }
-
-        protected override void OnStart()
-        {
-            UIManager.list.Remove(Arguments[0]);
-            Succeed();
-        }
-    }
 }

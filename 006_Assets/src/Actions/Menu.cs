@@ -19,40 +19,6 @@ namespace Renlavex.Actions
     }
 
     /// <summary>
-    /// Sets the title of the main menu, which the credits show too.
-    /// </summary>
-    public class SetTitle : Action
-    {
-        public override string Name => "SetTitle";
-        public override int ArgumentCount => 1;
-
-        public SetTitle(params string[] arguments) : base(arguments) { }
-
-        protected override void OnStart()
-        {
-            UIManager.menu.SetTitle(Arguments[0]);
-            Succeed();
-        }
-    }
-
-    /// <summary>
-    /// Sets the text of the credits ("\n" for new lines).
-    /// </summary>
-    public class SetCredits : Action
-    {
-        public override string Name => "SetCredits";
-        public override int ArgumentCount => 1;
-
-        public SetCredits(params string[] arguments) : base(arguments) { }
-
-        protected override void OnStart()
-        {
-            UIManager.credits.SetContent(Arguments[0]);
-            Succeed();
-        }
-    }
-
-    /// <summary>
     /// Shows the credits (UIManager.credits).
     /// </summary>
     public class ShowCredits : Action

@@ -9,8 +9,6 @@ echo "start SetPosition(Player, Home)"
 echo "start SetPosition(Grandmother, Home)"
 echo "start SetLeft(Nobody)"
 echo "start ShowList(Player)"
-echo "start SetTitle(The Medicine)"
-printf '%s\n' 'start SetCredits(Made by us\nThanks for playing)'
 while read -r line; do
   printf '%s\n' "$line" >&3
   case "$line" in
