@@ -77,8 +77,8 @@ namespace Tests.Game
         }
 
         [Theory]
-        [InlineData("builtin", "", "SUCCEEDED</color> CreatePlace(City, City);")]
-        [InlineData("builtin_test", "", "SUCCEEDED</color> CreatePlace(Test, Test); wait succeeded")]
+        [InlineData("builtin", "", "SUCCEEDED</color> SetCameraFocus(Player)")]
+        [InlineData("builtin_test", "", "SUCCEEDED</color> CreatePlace(Test, Test)")]
         [InlineData("replay", "replay.log", "SUCCEEDED</color> CreatePlace(Test, Test)")]
         [InlineData("test", "test.txt", "SUCCEEDED</color> CreatePlace(Test, Test)")]
         public void BuiltInExperienceManagersRunTheirFirstLines(string mode, string arguments, string expected)

@@ -85,6 +85,8 @@ namespace Renlavex.Actions
 
         private void Begin(string text)
         {
+            int note = text.IndexOf(';', Math.Max(0, text.LastIndexOf(')')));
+            if (note >= 0) text = text.Substring(0, note);
             Action action = parser.Parse(text);
             if (action == null)
             {
