@@ -37,6 +37,7 @@ namespace Tests.Correlator
             Assert.Equal(new[] { "WalkTo", "Give" }, give.steps.Select(z => z.action.name));
             Assert.Equal(new object[] { 0, 2 }, give.steps[0].boundArguments.Select(z => z.binding));
             Assert.All(give.steps, z => Assert.True(z.bound));
+            Assert.True(give.bound);
             Assert.Equal(new[] { false, true }, give.steps.Select(z => z.primary));
 
             var input = Assert.Single(new JsonReader().ParseInput(Data("Story/bindings.json"), actions));
@@ -56,6 +57,7 @@ namespace Tests.Correlator
             // argument 1 of give is an item, not a character; there is no argument 9
             Assert.Equal(new object[] { -1, -1 }, give.steps[1].boundArguments.Select(z => z.binding));
             Assert.False(give.steps[1].bound);
+            Assert.False(give.bound);
 
             var inputs = new JsonReader().ParseInput(Data("checks.json"), actions);
             Assert.Equal(new[] { "give", "input Talk Guard" }, inputs.Select(z => z.header));

@@ -71,8 +71,8 @@ namespace Correlator {
         }
 
         private void ListView_Drop(object sender, DragEventArgs e) {
-            if (e.Data.GetDataPresent("Argument")) {
-                TextBlock block = e.OriginalSource as TextBlock;
+            TextBlock block = e.OriginalSource as TextBlock;
+            if (e.Data.GetDataPresent("Argument") && block != null) {
                 if(block.Sibling(1).GetValue(TextBlock.VisibilityProperty).Equals(Visibility.Hidden)) {
                     BindingElement element = e.Data.GetData("Argument") as BindingElement;
                     element.SetTarget(block);

@@ -7,9 +7,9 @@ namespace Correlator {
     public static class FrameworkElementExtension {
         public static ListViewItem GetListViewItem(this FrameworkElement control) {
             FrameworkElement parent = control.TemplatedParent as FrameworkElement;
-            do {
+            while (parent != null && !(parent is ListViewItem)) {
                 parent = parent.TemplatedParent as FrameworkElement;
-            } while (!(parent is ListViewItem));
+            }
             return parent as ListViewItem;
         }
 

@@ -25,7 +25,7 @@ namespace Library
         public UAction this[UAction uaction] { get { return steps.FirstOrDefault(z => z.Equals(uaction)); } }
         
 
-        public bool bound { get { return steps.Any(z => !z.bound); } }
+        public bool bound { get { return steps.All(z => z.bound); } }
     }
     
 }

@@ -3,12 +3,12 @@ namespace Library
     using System.Collections.Generic;
     public class Strings
     {
-        private Strings instance;
+        private static Strings instance;
         private List<string> list;
 
         public string this[int index] { get { return list[index]; } }
 
-        public Strings Create()
+        public static Strings Create()
         {
             return instance ?? (instance = new Strings());
         }
