@@ -225,9 +225,10 @@ namespace Renlavex.Extensions
         public static Interactable Interactable(this GameObject gameobject)
         {
             var interactable = gameobject.GetComponent<Interactable>();
-            if (interactable is null)
+            if (interactable == null)
             {
-                interactable = gameobject.GetComponent<InteractableMouseEvent>()?.Interactable();
+                InteractableMouseEvent mouseEvent = gameobject.GetComponent<InteractableMouseEvent>();
+                if (mouseEvent != null) interactable = mouseEvent.Interactable();
             }
 
             return interactable;

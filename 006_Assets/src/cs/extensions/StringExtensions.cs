@@ -39,7 +39,7 @@ namespace Renlavex.Extensions
         /// <returns>The string without the "Position" suffix.</returns>
         public static string ToAssociatedObject(this string value)
         {
-            return value.Replace(NamingConvention, string.Empty);
+            return value.EndsWith(NamingConvention) ? value.Substring(0, value.Length - NamingConvention.Length) : value;
         }
 
         /// <summary>

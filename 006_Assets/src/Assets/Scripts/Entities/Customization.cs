@@ -16,6 +16,7 @@ namespace Renlavex.Entities
         [SerializeField] private Outfits activeOutfit = Outfits.NAKED;
         [SerializeField] private SetHairColor.HairColors activeColor = SetHairColor.HairColors.BLACK;
         [SerializeField] private Expressions activeEx = Expressions.NEUTRAL;
+        private string blending; // the expression UpdateBlendshapes blends to, until it is done
         [Space(10f)]
         [Header("Mappings")]
         [SerializeField] private EyeColor eyeColor;
@@ -35,8 +36,15 @@ namespace Renlavex.Entities
 
         internal void Set(string expression)
         {
-            if (expression == activeEx.ToString()) return;
             StopAllCoroutines();
+            if (blending != null) // an interrupted blend takes its expression at once
+            {
+                FullReset((int)System.Enum.Parse(typeof(Expressions), blending), blending);
+                activeEx = (Expressions)System.Enum.Parse(typeof(Expressions), blending);
+                blending = null;
+            }
+            if (expression == activeEx.ToString()) return;
+            blending = expression;
             StartCoroutine(UpdateBlendshapes(expression));
         }
 
@@ -73,6 +81,7 @@ namespace Renlavex.Entities
             }
             FullReset(newIndex, expression);
             activeEx = (Expressions)System.Enum.Parse(typeof(Expressions), expression);
+            blending = null;
         }
 
         private void FullReset(int expIndex, string expression)
@@ -89,7 +98,7 @@ namespace Renlavex.Entities
                 }
                 if (activeEx != Expressions.NEUTRAL) renderer.SetBlendShapeWeight(index, 0);
                 if (activeEx == Expressions.SCARED && expression != Expressions.SAD.ToString()) renderer.SetBlendShapeWeight(sad, 0);
-                if (activeEx == Expressions.ASLEEP)
+                if (expIndex == 5)
                 {
                     renderer.SetBlendShapeWeight(5,100);
                 }
@@ -139,6 +148,7 @@ namespace Renlavex.Entities
             {
                 Hide(activeHairStyle);
                 HideFacialHair();
+                activeHairStyle = name;
             }
             else
             {
@@ -201,6 +211,7 @@ namespace Renlavex.Entities
                 Renderer renderer = gameObject.GetComponent<Renderer>();
                 Material newMaterial = new Material(renderer.materials[0]);
                 newMaterial.color = color;
+                Destroy(renderer.material);
                 renderer.material = newMaterial;
             }
         }

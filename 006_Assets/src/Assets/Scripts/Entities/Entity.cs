@@ -62,7 +62,7 @@ namespace Renlavex.Entities
             get
             {
                 var render = icon?.GetComponent<FocusCamera>();
-                if (render is null) {
+                if (render == null) {
                     render = icon?.gameObject.AddComponent<FocusCamera>();
                 }
                 return render;

@@ -26,7 +26,7 @@ namespace Renlavex.Entities
         {
             get
             {
-                return transform.parent && transform.parent.Equals(Place.Limbo);
+                return transform.parent && transform.parent.gameObject.Equals(Place.Limbo);
             }
         }
 

@@ -30,7 +30,7 @@ namespace Renlavex.Entities
         public SurfacePosition GetPosition(Transform transform = null)
         {
             if (transform == null)
-                return Positions.First();
+                return Positions.FirstOrDefault();
             else
                 return Positions.FirstOrDefault(z => z.groundLevelPositions != null &&
                 z.groundLevelPositions.Length > 0 &&

@@ -36,7 +36,7 @@ namespace Renlavex.Entities
         internal void OnAnimationMove(Animator animator)
         {
             transform.position += animator.deltaPosition;
-            transform.rotation = animator.deltaRotation;
+            transform.rotation *= animator.deltaRotation;
         }
         #endregion
         #region Character Controls
@@ -167,7 +167,7 @@ namespace Renlavex.Entities
 
         public bool IsHolding(string item)
         {
-            return leftHand.Find(item, true);
+            return leftHand.Find(item, true) || rightHand.Find(item, true);
         }
 
         internal bool IsHoldingItem(bool left)
