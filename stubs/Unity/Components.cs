@@ -113,6 +113,8 @@ namespace UnityEngine
     {
         public int depth;
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        // No pixels in the stand-in: nothing is held to free.
+        public void Release() { }
     }
 
     public static class Graphics

@@ -61,7 +61,7 @@ namespace Renlavex.UI {
             if (initialized) {
                 ResetLeft();
                 this.left = left == null ? null : left;
-                leftUI.GetComponentInChildren<Text>().text = leftTexture.name = left.name;
+                leftUI.GetComponentInChildren<Text>().text = leftTexture.name = left == null ? "" : left.name;
             }
         }
 
@@ -70,6 +70,7 @@ namespace Renlavex.UI {
                 FocusCamera camera = left.Entity().Render;
                 if (camera) camera.Stop(defaultLayerLeft);
             }
+            leftTexture.Release();
             leftTexture = new RenderTexture(leftTexture.width, leftTexture.height, leftTexture.depth);
             leftImage.texture = leftTexture;
             leftUI.GetComponentInChildren<Text>().text = "";
@@ -79,7 +80,7 @@ namespace Renlavex.UI {
             if (initialized) {
                 ResetRight();
                 this.right = right == null ? null : right;
-                rightUI.GetComponentInChildren<Text>().text = rightTexture.name = right.name;
+                rightUI.GetComponentInChildren<Text>().text = rightTexture.name = right == null ? "" : right.name;
             }
         }
 
@@ -88,6 +89,7 @@ namespace Renlavex.UI {
                 FocusCamera camera = right.Entity().Render;
                 if (camera) camera.Stop(defaultLayerRight);
             }
+            rightTexture.Release();
             rightTexture = new RenderTexture(rightTexture.width, rightTexture.height, rightTexture.depth);
             rightImage.texture = rightTexture;
             rightUI.GetComponentInChildren<Text>().text = "";
@@ -173,7 +175,7 @@ namespace Renlavex.UI {
 
                     // Consume text line
                     while (i < msg.Length && !msg[i].Equals(']')) { // Escape line inside label
-                        if (msg[i].Equals('\\')) { // New line
+                        if (msg[i].Equals('\\') && i + 1 < msg.Length) { // New line
                             i++;
                             if (msg[i].Equals('n')) { // Line feed
                                 AddToLine(color, link);
@@ -189,11 +191,11 @@ namespace Renlavex.UI {
                     if (link.Length > 0) {
                         AddToLine(color, link);
                         link = "";
-                        color = "";
-                        continue;
                     }
+                    color = "";
+                    continue;
 
-                } else if (msg[i].Equals('\\')) { // New line
+                } else if (msg[i].Equals('\\') && i + 1 < msg.Length) { // New line
                     i++;
                     if (msg[i].Equals('n')) { // Line feed
                         AddToLine(link);

@@ -87,6 +87,7 @@ namespace Renlavex.UI {
             } else {
                 renderTexture.name = focus.name;
                 FocusCamera camera = focus.Entity().Render;
+                defaultLayer = focus.layer;
                 if (camera) camera.Render(renderTexture, true);
             }
             UpdateIcons();
