@@ -8,8 +8,10 @@ namespace Renlavex.UI {
         static IconManager singleton = null;
 
         void OnValidate() { // Called when populating scriplt or code updating
+            #if UNITY_EDITOR
             iconList.Clear();
             iconList.AddRange(Assets.Load<Texture2D>("Assets/Images/Icons", "*.png", System.IO.SearchOption.AllDirectories));
+            #endif
         }
 
         private void Awake() {
@@ -18,7 +20,7 @@ namespace Renlavex.UI {
                 singleton = this;
                 DontDestroyOnLoad(gameObject);
                 icons.Clear();
-                foreach (Texture2D t in iconList) icons.Add(t.name.ToLower(), t);
+                foreach (Texture2D t in iconList) icons[t.name.ToLower()] = t;
             }
         }
 

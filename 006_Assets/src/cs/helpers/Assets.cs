@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 
 namespace Renlavex
 {
+    #if UNITY_EDITOR
     /// <summary>
     /// Loads the assets of type T in a project folder (editor only), e.g. the icons or the sound effects.
     /// </summary>
@@ -17,4 +20,5 @@ namespace Renlavex
                 .Where(z => z != null).ToList();
         }
     }
+    #endif
 }

@@ -1,5 +1,7 @@
 using Renlavex.Extensions;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 
 namespace Renlavex.Test
@@ -7,6 +9,7 @@ namespace Renlavex.Test
     [ExecuteInEditMode]
     public class Equipmentizer : MonoBehaviour
     {
+        #if UNITY_EDITOR
         [CustomEditor(typeof(Equipmentizer))]
         public class ObjectBuilderEditor : Editor
         {
@@ -23,6 +26,7 @@ namespace Renlavex.Test
                 }
             }
         }
+        #endif
         // The skinned mesh whose skeleton the equipment is mapped onto.
         public SkinnedMeshRenderer target;
         public CapsuleCollider[] BodyColliders;
@@ -53,7 +57,7 @@ namespace Renlavex.Test
                 
                 if (renderer.rootBone != target.rootBone)
                 {
-                    renderer.rootBone.gameObject.SetActive(false);
+                    if (renderer.rootBone) renderer.rootBone.gameObject.SetActive(false);
                     renderer.rootBone = target.rootBone;
                 }
                 Transform[] fixedBones = new Transform[renderer.bones.Length];

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 
 namespace Renlavex.Entities
@@ -12,11 +14,13 @@ namespace Renlavex.Entities
 
         public void OnValidate()
         {
+            #if UNITY_EDITOR
             list = new List<AudioClip>();
 
             var prefabs = Assets.Load<AudioClip>("Assets/SFX", "*.prefab", System.IO.SearchOption.AllDirectories);
             list.AddRange(Assets.Load<AudioClip>("Assets/SFX", "*.mp3", System.IO.SearchOption.AllDirectories));
             list.AddRange(Assets.Load<AudioClip>("Assets/SFX", "*.wav", System.IO.SearchOption.AllDirectories));
+            #endif
         }
         internal AudioClip Get(string sound)
         {

@@ -2,7 +2,9 @@ using System.IO;
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 
 namespace Renlavex.Entities
 {
@@ -130,9 +132,9 @@ namespace Renlavex.Entities
                 }
                 var entries = line.Split(',');
                 string sliderName = entries[0];
-                float sliderValue = System.Convert.ToSingle(entries[1]);
+                float sliderValue = System.Convert.ToSingle(entries[1], System.Globalization.CultureInfo.InvariantCulture);
                 string blendShape = entries[2].Replace(".", "__");
-                float blendValue = System.Convert.ToSingle(entries[3]);
+                float blendValue = System.Convert.ToSingle(entries[3], System.Globalization.CultureInfo.InvariantCulture);
 
                 sliderBlendValues.Add(new SliderBlendValue(sliderName, sliderValue, blendShape, blendValue));
             }
@@ -146,6 +148,7 @@ namespace Renlavex.Entities
     }
 
 
+    #if UNITY_EDITOR
     [CustomEditor(typeof(CharacterSliders))]
     public class CharacterSlidersEditor : Editor
     {
@@ -175,4 +178,5 @@ namespace Renlavex.Entities
             }
         }
     }
+    #endif
 }
