@@ -16,7 +16,6 @@ namespace Renlavex.Entities
         [SerializeField] private Outfits activeOutfit = Outfits.NAKED;
         [SerializeField] private SetHairColor.HairColors activeColor = SetHairColor.HairColors.BLACK;
         [SerializeField] private Expressions activeEx = Expressions.NEUTRAL;
-        private string blending; // the expression UpdateBlendshapes blends to, until it is done
         [Space(10f)]
         [Header("Mappings")]
         [SerializeField] private EyeColor eyeColor;
@@ -36,15 +35,8 @@ namespace Renlavex.Entities
 
         internal void Set(string expression)
         {
-            StopAllCoroutines();
-            if (blending != null) // an interrupted blend takes its expression at once
-            {
-                FullReset((int)System.Enum.Parse(typeof(Expressions), blending), blending);
-                activeEx = (Expressions)System.Enum.Parse(typeof(Expressions), blending);
-                blending = null;
-            }
             if (expression == activeEx.ToString()) return;
-            blending = expression;
+            StopAllCoroutines();
             StartCoroutine(UpdateBlendshapes(expression));
         }
 
@@ -81,7 +73,6 @@ namespace Renlavex.Entities
             }
             FullReset(newIndex, expression);
             activeEx = (Expressions)System.Enum.Parse(typeof(Expressions), expression);
-            blending = null;
         }
 
         private void FullReset(int expIndex, string expression)
