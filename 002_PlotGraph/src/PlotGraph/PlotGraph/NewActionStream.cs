@@ -75,7 +75,11 @@ namespace PlotGraph
                     buffer[j] = (byte)b;
                     if(j >= 1 && buffer[j] == 10 && buffer[j-1] == end)
                     {
-                        return lastFilePosition + j + 1; ;
+                        return all.Position;
+                    }
+                    if(buffer[j] == 10)
+                    {
+                        j = -1;
                     }
                     j++;
                 }
@@ -88,7 +92,8 @@ namespace PlotGraph
             {
                 byte[] buffer = new byte[2048];
 
-                all.Position = positions[from];
+                // a state numbered past the last one with edges has none
+                all.Position = from < positions.Count ? positions[from] : all.Length;
                 byte last = 0;
                 int j = 0;
                 while (true)
@@ -99,8 +104,9 @@ namespace PlotGraph
                         break;
                     }
                     buffer[j] = (byte)b;
-                    if(last == 10 && buffer[j] == 10)
+                    if(last == 13 && buffer[j] == 10)
                     {
+                        lines.Add(Encoding.ASCII.GetString(buffer, 0, j - 1));
                         break;
                     }
                     if(buffer[j] == 10)
@@ -113,7 +119,7 @@ namespace PlotGraph
                         j = -1;
                     }
                     else
-                    { last = 0; }
+                    { last = buffer[j]; }
                     j++;
                 }
             }

@@ -34,7 +34,7 @@ namespace PlotGraph
                     if (buffer[j] == 10)
                     {
 
-                        long next = lastFilePosition + j;
+                        long next = all.Position - 1;
                         List<byte> thing = new List<byte>();
                         while (true)
                         {
@@ -59,6 +59,7 @@ namespace PlotGraph
                         {
                             return next;
                         }
+                        j = -1;
                     }
                     j++;
                 }
@@ -71,17 +72,19 @@ namespace PlotGraph
             {
                 byte[] buffer = new byte[2048];
 
-                all.Position = positions[from];
+                // a state numbered past the last one with edges has none
+                all.Position = from < positions.Count ? positions[from] : all.Length;
 
                 int j = 0;
                 while (true)
                 {
                     int b = all.ReadByte();
-                    if (b == -1)
+                    if (b == -1 && j == 0)
                     {
                         break;
                     }
-                    buffer[j] = (byte)b;
+                    // the last line may end at the end of the file
+                    buffer[j] = b == -1 ? (byte)10 : (byte)b;
                     if (buffer[j] == 10)
                     {
                         if (j > 0)
