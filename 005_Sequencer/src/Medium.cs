@@ -234,7 +234,7 @@ namespace Medium
                 .Add("SetExpression", false, "owner", "Neutral"));
             
             d.Add(new Sequence("Rob", "thief", "item", "owner")
-                .If((_, args) => _.CharacterIsArmed(args[0]))
+                .If((_, args) => _.CharacterIsArmed(args[2]))
                 .Add("WalkTo", false, "thief", "owner")
                 .Add((a, _) => $"Draw({a[0]}, {_.lists.Get("name", a[0], "sword", bool.TrueString)})", true, "owner"));
 

@@ -72,7 +72,7 @@ namespace Medium
             {
                 if (value.Contains("{" + i.ToString() + "}"))
                 {
-                    value = value.Replace("{" + i.ToString() + "}", group.Captures[i].Value);
+                    value = value.Replace("{" + i.ToString() + "}", group.Captures[i].Value.Trim());
                 }
             }
 

@@ -136,6 +136,7 @@ namespace Medium
                 if (current >= Count)
                 {
                     current = 0;
+                    actions = null;
                     break;
                 }
                 actions = this[current++].Do(groundedArguments, database);

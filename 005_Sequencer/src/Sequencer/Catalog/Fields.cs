@@ -15,7 +15,10 @@ namespace Medium
                 foreach (var line in File.ReadAllLines(path))
                 {
                     var parts = line.Split('=');
-                    Add(parts[0], parts[1]);
+                    if (parts.Length > 1)
+                    {
+                        Add(parts[0], parts[1]);
+                    }
                 }
             }
         }

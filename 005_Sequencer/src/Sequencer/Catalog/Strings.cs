@@ -23,7 +23,7 @@ namespace Medium
             }
             foreach (var line in File.ReadAllLines(path))
             {
-                var parts = line.Split('@');
+                var parts = line.Split(new[] { '@' }, 2);
                 if (parts.Length > 1 && !ContainsKey(parts[0]))
                 {
                     base.Add(parts[0], parts[1]);
