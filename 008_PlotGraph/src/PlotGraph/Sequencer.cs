@@ -26,7 +26,7 @@ namespace ExperienceManager
 
         internal IEnumerable<string> Fetch(string msg, out int primary)
         {
-            var args = Regex.Matches(msg, @"([A-Za-z0-9]+|""[^""]*"")");
+            var args = Regex.Matches(msg, @"([A-Za-z0-9.]+|""[^""]*"")");
             List<string> aa = new List<string>();
             for (int i = 1; i < args.Count; i++)
             {
@@ -47,7 +47,7 @@ namespace ExperienceManager
 
             primary = seq.primaryIndex;
             return seq.actions.Select(action => string.Format("{0}({1})",
-                action.name, action.args.Select(arg => args[arg]).Aggregate((i, j) => string.Format("{0},{1}", i, j))));
+                action.name, string.Join(",", action.args.Select(arg => args[arg]))));
         }
     }
 }
