@@ -199,16 +199,48 @@ namespace Tests.EM
             }
         }
 
-        [Fact]
-        public void E4_CharacterStopsBeforeItsPrimaryWhenThePlayerMovedTheGraphFirst()
+        // A story folder with the shipped set-up, fields and (unless given) bindings
+        static string Story(IEnumerable<string> actions, string plotgraph, string bindings = null)
         {
             string folder = Path.Combine(Path.GetTempPath(), "em-story-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             foreach (var file in new[] { "setup.txt", "fields.txt", "bindings.json" })
                 File.Copy(Path.Combine(Game.shipped, file), Path.Combine(folder, file));
-            File.WriteAllLines(Path.Combine(folder, "actions.txt"), new[] {
-                "walk(Player, Cottage, Cottage.Exit, Crossroads.EastEnd, Crossroads)", "walk(Guard, Market, Market.Gate, Crossroads.Gate, Crossroads)" });
-            File.WriteAllText(Path.Combine(folder, "plotgraph.csv"), "0,0,1\n0,1,2\n1,0,1\n2,0,1\n");
+            if (bindings != null) File.WriteAllText(Path.Combine(folder, "bindings.json"), bindings);
+            File.WriteAllLines(Path.Combine(folder, "actions.txt"), actions);
+            File.WriteAllText(Path.Combine(folder, "plotgraph.csv"), plotgraph);
+            return folder;
+        }
+
+        [Fact]
+        public void E3_StateWithEdgesOverManyLinesAndNoLastLineFeedLeadsToAStateWithoutEdges()
+        {
+            string walk = "walk(Player, Cottage, Cottage.Exit, Crossroads.EastEnd, Crossroads)";
+            string folder = Story(new[] { walk }.Concat(Enumerable.Range(1, 299).Select(i => "wave(Player, " + i + ")")),
+                string.Concat(Enumerable.Range(1, 299).Select(i => "0," + i + ",1\n")) + "0,0,1");
+            using (var game = new Game(folder))
+            {
+                game.Play(new[] { "set-up", setUp.Last() }, new[] { "input arrived Player position Cottage.Exit", "start EnableInput()" });
+                Assert.Equal(new[] { walk }, game.Plot);
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void E3_AttackInputWithThePlaceMatchesThePlotAction()
+        {
+            string folder = Story(new[] { "attack(Player, Guard, Market)" }, "0,0,1\n");
+            using (var game = new Game(folder))
+                game.Play(new[] { "set-up", setUp.Last() }, new[] { "input Attack Guard Market", "start Draw(Guard, GuardSword)" });
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void E4_CharacterStopsBeforeItsPrimaryWhenThePlayerMovedTheGraphFirst()
+        {
+            string folder = Story(new[] {
+                "walk(Player, Cottage, Cottage.Exit, Crossroads.EastEnd, Crossroads)", "walk(Guard, Market, Market.Gate, Crossroads.Gate, Crossroads)" },
+                "0,0,1\n0,1,2\n1,0,1\n2,0,1\n");
             using (var game = new Game(folder))
             {
                 game.Reply = action => action == "WalkTo(Guard, Market.Gate)" ? null : "succeeded " + action;
@@ -232,6 +264,40 @@ namespace Tests.EM
                     "start WalkTo(Merchant,Guard)", "start Give(Merchant,MerchantSword,Guard)");
                 Assert.Equal("give(Merchant, MerchantSword, Guard, Market)", game.Plot.Last());
             }
+        }
+
+        [Fact]
+        public void E5_OperatorActionsWithoutArgumentsOrWithDottedOnesRun()
+        {
+            string folder = Story(new[] { "leave(Guard, Market.Gate)" }, "0,0,1\n", @"{""player"": ""Player"", ""bindings"": [
+                {""operator"": ""leave"", ""actions"": [{""name"": ""WalkTo"", ""arguments"": [0, 1], ""primary"": false},
+                {""name"": ""DisableInput"", ""arguments"": [], ""primary"": false}, {""name"": ""Exit"", ""arguments"": [0, 1], ""primary"": true}]}]}");
+            using (var game = new Game(folder))
+            {
+                game.Play(new[] { "set-up", "start Exit(Guard,Market.Gate)" });
+                InOrder(game.lines, "start WalkTo(Guard,Market.Gate)", "start DisableInput()", "start Exit(Guard,Market.Gate)");
+                Assert.Equal(new[] { "leave(Guard, Market.Gate)" }, game.Plot);
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void StreamsAndSequencesEndWhereTheirDataEnds()
+        {
+            // NewActionStream's files: a state's lines end with "\r\n"
+            string dir = Path.Combine(Path.GetTempPath(), "em-stream-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "plotgraph.csv"), string.Concat(Enumerable.Range(0, 300).Select(i => "0," + i + ",1\n")) + "0,300,2\r\n1,0,3\r\n");
+            var stream = new PlotGraph.NewActionStream(Path.Combine(dir, "plotgraph.csv"), Path.Combine(dir, "positions.txt"));
+            Assert.Equal(301, stream.Get(0).Length);
+            Assert.Equal(new[] { "1,0,3" }, stream.Get(1));
+            Assert.Empty(stream.Get(3));
+            Directory.Delete(dir, true);
+
+            // a last task that gives an empty action ends the sequence
+            var sequence = new Medium.Sequence("s").Add((a, _) => "Wave(Player)").Add((a, _) => "");
+            Assert.Equal("Wave(Player)", sequence.Next().Single().action);
+            Assert.Null(sequence.Next());
         }
     }
 }
