@@ -179,7 +179,12 @@ static partial class Program
         {
             case "key":
                 if (parts[1].Length == 1) UnityEngine.Input.SetInputString(parts[1]);
-                var key = parts[1].Length == 1 ? (KeyCode)char.ToLower(parts[1][0]) : (KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true);
+                var key = (KeyCode)char.ToLower(parts[1][0]);
+                if (parts[1].Length > 1 && !Enum.TryParse(parts[1], true, out key))
+                {
+                    Debug.LogWarning("No key named " + parts[1]);
+                    break;
+                }
                 UnityEngine.Input.SetKey(key, true);
                 UnityEngine.Input.SetKey(key, false);
                 break;

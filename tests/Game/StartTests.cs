@@ -53,10 +53,11 @@ namespace Tests.Game
     public class StartTests
     {
         // em.sh starts actions, stops a running Wait, resets and quits; its record of the game's replies follows the console.
+        // A mistyped key name on the host's input is passed over.
         [Fact]
         public void ExternalExperienceManagerGetsTheStatusesOfItsActions()
         {
-            string output = GameHost.Run("external", "sh", "em.sh");
+            string output = GameHost.Run("external", "sh", "em.sh", input: "key Foo\n");
             string[] replies = output.Split('\n').Select(z => z.Trim()).ToArray();
             Func<string, int> at = line => Array.IndexOf(replies, line);
 
@@ -71,6 +72,8 @@ namespace Tests.Game
             Assert.Contains("CheckVersion(0.9): The current version of the Renlavex is not compatible with your code", output);
             Assert.True(at("failed Wait(10)") > at("started Wait(10)"));
             Assert.Contains("Wait(10): Action was stopped", output);
+            Assert.Contains("Error x", replies); // a log line, shown as it came
+            Assert.Contains("screen List shown: Player: Goods, and more []", replies); // a quoted argument after ", " keeps its comma
             Assert.True(at("failed Wait(20)") > at("started Reset()")); // Reset stops every running action, itself too
             Assert.True(at("failed Reset()") > at("started Reset()"));
             Assert.True(at("started Quit()") > at("failed Reset()")); // and Quit ended the host

@@ -9,6 +9,8 @@ echo "start Foo(1)"
 echo "start CreatePlace(Home, Home)"
 echo "start CheckVersion(0.9)"
 echo "@a log line"
+echo "Error x"
+echo 'start ShowList(Player, "Goods, and more")'
 while read -r line; do
   echo "$line" >&3
   case "$line" in

@@ -53,9 +53,9 @@ namespace Renlavex.Api
                     {
                         arguments.Add("");
                     }
-                    if (actionString[i].Equals('"'))
+                    if (actionString.Substring(i).TrimStart().StartsWith("\""))
                     {
-                        i++;
+                        i = actionString.IndexOf('"', i) + 1;
                         while (i < actionString.Length)
                         {
                             if (actionString[i].Equals('\\') && i < actionString.Length - 1)

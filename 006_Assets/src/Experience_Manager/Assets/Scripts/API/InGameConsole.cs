@@ -61,7 +61,7 @@ namespace Renlavex.Api
             {
                 return "<color=red>ERROR</color>" + message.Substring(message.IndexOf("error") + "ERROR".Length);
             }
-            if (message.StartsWith("Error"))
+            if (message.StartsWith("Error in Action"))
             {
                 return "<color=red>Error in Action </color>" + message.Substring(message.IndexOf("Error in Action") + "Error in Action".Length);
             }
