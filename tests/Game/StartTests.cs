@@ -81,8 +81,8 @@ namespace Tests.Game
 
         [Theory]
         [InlineData("builtin", "", "SUCCEEDED</color> SetCameraFocus(Player)")]
-        [InlineData("builtin_test", "", "SUCCEEDED</color> CreatePlace(Test, Test)")]
-        [InlineData("replay", "replay.log", "SUCCEEDED</color> CreatePlace(Test, Test)")]
+        [InlineData("builtin_test", "", "SUCCEEDED</color> SetCameraMode(focus)")]
+        [InlineData("replay", "replay.log", "SUCCEEDED</color> SetNarration('Log Replay Completed')")] // past the last line, a walk never ended
         [InlineData("test", "test.txt", "SUCCEEDED</color> CreatePlace(Test, Test)")]
         public void BuiltInExperienceManagersRunTheirFirstLines(string mode, string arguments, string expected)
         {

@@ -80,16 +80,16 @@ namespace ConsoleExperienceManager
 
                 if (actionFinal.Contains("; wait"))
                 {
-                    Console.WriteLine("start " + actionFinal.Substring(0, action.IndexOf(';')));
+                    Console.WriteLine("start " + actionFinal.Substring(0, actionFinal.IndexOf(';')));
                     string waitNum = action.Split(' ').Last();
                     if (waitNum.Equals("started"))
                     {
-                        while ((line = Console.ReadLine()) != "started " + actionFinal.Substring(0, action.IndexOf(';')).Replace("'", "").Replace(";", ""))
+                        while ((line = Console.ReadLine()) != "started " + actionFinal.Substring(0, actionFinal.IndexOf(';')).Replace("'", "").Replace(";", ""))
                         {
                         }
                     } else if (waitNum.Equals("succeeded"))
                     {
-                        while ((line = Console.ReadLine()) != "succeeded " + action.Substring(0, action.IndexOf(';')).Replace("'", "").Replace(";", ""))
+                        while ((line = Console.ReadLine()) != "succeeded " + actionFinal.Substring(0, actionFinal.IndexOf(';')).Replace("'", "").Replace(";", ""))
                         {
                         }
                     } else
@@ -129,7 +129,7 @@ namespace ConsoleExperienceManager
                 Console.WriteLine("start SetWeight(Player, 150);");
                 Console.WriteLine("start SetClothing(Player, PeasantMale);");
                 Console.WriteLine("start SetCameraFocus(Player);");
-                Console.WriteLine("start SetCameraMode(object);");
+                Console.WriteLine("start SetCameraMode(focus);");
                 Console.WriteLine("start EnableInput();");
                 Console.WriteLine("start FadeIn();");
                 
@@ -148,7 +148,7 @@ namespace ConsoleExperienceManager
                                 
                             }
                         }
-                        Console.WriteLine("start SetCameraMode(room)");
+                        Console.WriteLine("start SetCameraMode(track)");
                     } else if (line == "input Key Inventory" && checkVar("cameraMode", 0, "room"))
                     {
                         foreach (Pair<string, string[]> var in varList)
@@ -159,7 +159,7 @@ namespace ConsoleExperienceManager
 
                             }
                         }
-                        Console.WriteLine("start SetCameraMode(object)");
+                        Console.WriteLine("start SetCameraMode(focus)");
                     }  
                 }
             }

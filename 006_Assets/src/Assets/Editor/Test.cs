@@ -1,6 +1,7 @@
 namespace Renlavex.Api
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
@@ -9,7 +10,7 @@ namespace Renlavex.Api
     class Test : Communication
     {
         private const float timeout = 100000f;
-        private List<string> console;
+        private ArrayList console;
         private string[] actions;
         private const string dontWaitSymbol = ".";
         private const string dontResetSymbol = "-";
@@ -25,7 +26,7 @@ namespace Renlavex.Api
         }
         private void Main()
         { // Read all lines.
-            console = new List<string>();
+            console = ArrayList.Synchronized(new ArrayList());
             Thread thread = new Thread(Start);
             thread.Start();
             while (true)
@@ -40,7 +41,7 @@ namespace Renlavex.Api
                 }
                 else
                 {
-                    if (!response.Contains("succeeded") && !response.Contains("failed") && !inputs.ContainsKey(response))
+                    if (!response.Contains("succeeded") && !response.Contains("failed") && !inputs.ContainsKey(response) && response != "input Cancel")
                     {
                         continue;
                     }
@@ -83,11 +84,11 @@ namespace Renlavex.Api
                 if (console.Count > previous)
                 {
                     previous = console.Count;
-                    if (inputs.ContainsKey(console.Last()))
+                    if (inputs.ContainsKey((string)console[previous - 1]))
                     {
-                        StartAndWait(inputs[console.Last()]);
+                        StartAndWait(inputs[(string)console[previous - 1]]);
                     }
-                    continue;
+                    if (console.Contains("input Cancel")) return true;
                 }
             }
         }
@@ -157,14 +158,15 @@ namespace Renlavex.Api
         }
         private bool SanityCheck()
         {
-            var lastCall = console.FirstOrDefault(z => IgnoreSucceed.Select(x => Succeeded(x)).Contains(z) || IgnoreSucceed.Select(x => Failed(x)).Contains(z));
+            string lastCall;
+            lock (console.SyncRoot) lastCall = console.Cast<string>().FirstOrDefault(z => IgnoreSucceed.Select(x => Succeeded(x)).Contains(z) || IgnoreSucceed.Select(x => Failed(x)).Contains(z));
             if (lastCall != null)
             {
                 if (lastCall.Contains("failed"))
                 {
                     return false;
                 }
-                IgnoreSucceed.Remove(lastCall);
+                IgnoreSucceed.Remove(lastCall.Substring(lastCall.IndexOf(' ') + 1));
                 console.Remove(lastCall);
             }
             return true;

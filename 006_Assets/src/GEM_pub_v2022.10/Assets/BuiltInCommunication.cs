@@ -33,7 +33,7 @@ namespace ConsoleExperienceManager {
                     }
                     
                     if (isEqual)
-                        varList.RemoveAt(i);
+                        varList.RemoveAt(i--);
                 }
             }
         }
@@ -450,6 +450,7 @@ namespace ConsoleExperienceManager {
                     Console.WriteLine("start Exit(Player, Dungeon.Door, true)");
                     while ((line = Console.ReadLine()) != "succeeded Exit(Player, Dungeon.Door, true)") { }
                     Console.WriteLine("start Enter(Player, Hallway.Stairs, true)");
+                    while ((line = Console.ReadLine()) != "succeeded Enter(Player, Hallway.Stairs, true)") { }
                     Console.WriteLine("start EnableInput()");
                 } else if (line == "input Open Hallway.BackDoor") {
                     Console.WriteLine("start DisableInput()");
@@ -457,6 +458,7 @@ namespace ConsoleExperienceManager {
                     Console.WriteLine("start Exit(Player, Hallway.BackDoor, true)");
                     while ((line = Console.ReadLine()) != "succeeded Exit(Player, Hallway.BackDoor, true)") { }
                     Console.WriteLine("start Enter(Player, Library.Door, true)");
+                    while ((line = Console.ReadLine()) != "succeeded Enter(Player, Library.Door, true)") { }
                     Console.WriteLine("start EnableInput()");
                 } else if (line == "input Open Library.Door") {
                     Console.WriteLine("start DisableInput()");
@@ -488,6 +490,7 @@ namespace ConsoleExperienceManager {
                     Console.WriteLine("start Exit(Player, DiningRoom.BackDoor, true)");
                     while ((line = Console.ReadLine()) != "succeeded Exit(Player, DiningRoom.BackDoor, true)") { }
                     Console.WriteLine("start Enter(Player, Storage.Door, true)");
+                    while ((line = Console.ReadLine()) != "succeeded Enter(Player, Storage.Door, true)") { }
                     Console.WriteLine("start EnableInput()");
                 } else if (line == "input Open Storage.Door") {
                     Console.WriteLine("start DisableInput()");
@@ -495,6 +498,7 @@ namespace ConsoleExperienceManager {
                     Console.WriteLine("start Exit(Player, Storage.Door, true)");
                     while ((line = Console.ReadLine()) != "succeeded Exit(Player, Storage.Door, true)") { }
                     Console.WriteLine("start Enter(Player, DiningRoom.BackDoor, true)");
+                    while ((line = Console.ReadLine()) != "succeeded Enter(Player, DiningRoom.BackDoor, true)") { }
                     Console.WriteLine("start EnableInput()");
                 } else if (line == "input Open CastleBedroom.Door") {
                     Console.WriteLine("start DisableInput()");
@@ -502,6 +506,7 @@ namespace ConsoleExperienceManager {
                     Console.WriteLine("start Exit(Player, CastleBedroom.Door, true)");
                     while ((line = Console.ReadLine()) != "succeeded Exit(Player, CastleBedroom.Door, true)") { }
                     Console.WriteLine("start Enter(Player, GreatHall.LeftDoor, true)");
+                    while ((line = Console.ReadLine()) != "succeeded Enter(Player, GreatHall.LeftDoor, true)") { }
                     Console.WriteLine("start EnableInput()");
                 } else if (line == "input Open GreatHall.LeftDoor") {
                     Console.WriteLine("start DisableInput()");
@@ -509,6 +514,7 @@ namespace ConsoleExperienceManager {
                     Console.WriteLine("start Exit(Player, GreatHall.LeftDoor, true)");
                     while ((line = Console.ReadLine()) != "succeeded Exit(Player, GreatHall.LeftDoor, true)") { }
                     Console.WriteLine("start Enter(Player, CastleBedroom.Door, true)");
+                    while ((line = Console.ReadLine()) != "succeeded Enter(Player, CastleBedroom.Door, true)") { }
                     Console.WriteLine("start EnableInput()");
                 }
             }

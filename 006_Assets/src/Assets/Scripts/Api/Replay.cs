@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -9,7 +10,7 @@ namespace Renlavex.Api
 {
     class Replay : Communication
     {
-        private List<string> console;
+        private ArrayList console;
         private string path;
         private DateTime lastStamp;
         private DateTime lastActualTime;
@@ -22,7 +23,7 @@ namespace Renlavex.Api
 
         private void Main()
         { // Read all lines.
-            console = new List<string>();
+            console = ArrayList.Synchronized(new ArrayList());
             Thread thread = new Thread(Start);
             thread.Start();
             while (true)
@@ -79,10 +80,10 @@ namespace Renlavex.Api
                     {
                         int index = 0;
                         index = j;
-                        while (!entries[index].action.StartsWith("Player arrived") && !entries[index].action.StartsWith("Player stopped")
-                            && !(entries[index].action.StartsWith("started") && entries[index].action.Contains("Player")) && index < entries.Count)
+                        while (index < entries.Count && !entries[index].action.StartsWith("Player arrived") && !entries[index].action.StartsWith("Player stopped")
+                            && !(entries[index].action.StartsWith("started") && entries[index].action.Contains("Player")))
                             index++;
-                        if (entries[index].action.StartsWith("Player stopped") || entries[index].action.StartsWith("Player arrived"))
+                        if (index < entries.Count && (entries[index].action.StartsWith("Player stopped") || entries[index].action.StartsWith("Player arrived")))
                         {
                             if (entries[index].action.StartsWith("Player arrived"))
                                 arrivedMsg = entries[index];
