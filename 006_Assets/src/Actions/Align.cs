@@ -88,7 +88,7 @@ namespace Renlavex.Actions
                     targetPosition.position.z
                 );
                 character.transform.position = Vector3.Lerp(character.transform.position, charPos, 2f * Time.deltaTime);
-                var dist = Vector3.Distance(character.transform.position, prevPosition);
+                var dist = Vector3.Distance(character.transform.position, charPos);
 
 
                 var charAlpha = character.transform.eulerAngles.y;

@@ -8,7 +8,7 @@ namespace Renlavex.Actions
     public class Enter : MultiAction
     {
         public override string Name { get { return "Enter"; } }
-        public override int ArgumentCount { get { return 1; } }
+        public override int ArgumentCount { get { return 2; } }
 
         [Arguments(typeof(Character), typeof(Portal), typeof(Optional<string>))]
         public Enter(params string[] arguments) : base(arguments)

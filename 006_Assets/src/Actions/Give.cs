@@ -7,7 +7,7 @@ namespace Renlavex.Actions
     public class Give: MultiAction
     {
         public override string Name { get { return "Give"; } }
-        public override int ArgumentCount { get { return 2; } }
+        public override int ArgumentCount { get { return 3; } }
 
         public Give(params string[] arguments) : base(arguments){
             if (arguments[0].Equals(arguments[1]))

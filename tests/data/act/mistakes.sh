@@ -11,6 +11,8 @@ for action in "CreatePlace(Tavern, Tavern)" "CreatePlace(Yard, Tavern)" "CreateC
   "SetPosition(Tom, Tavern)" "SetPosition(Anna, Tavern)" "Sit(Anna, Tavern.Chair)" \
   "CreateCharacter(Bob, Z)" "CreateItem(Gem, Gem)" "SetClothing(Tom, Pirate)" "SetHairStyle(Tom, Mohawk)" \
   "WalkTo(Tom, Yard.Table)" "Take(Tom, Anna)" "Sit(Tom, Tavern.Chair)" "Attack(Tom, Tom)" \
-  "CreateEffect(Tom, sparkles)" "PlaySound(Trumpet)" "StopSound(Trumpet)" "SetCameraMode(Zoom)" "Wave(Tom)" "Quit()"; do
+  "CreateEffect(Tom, sparkles)" "PlaySound(Trumpet)" "StopSound(Trumpet)" "SetCameraMode(Zoom)" \
+  "Face(Tom, Camera)" "Enter(Tom)" "Give(Anna, Tom)" "Projectile(Tom, Yard.Table, red)" \
+  "SetPosition(Tom, Tavern)" "Align(Tom, Tavern.Table)" "WalkToSpot(Anna, 303, 0, 0.5)" "Wave(Tom)" "Quit()"; do
   run "$action"
 done

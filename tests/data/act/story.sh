@@ -1,4 +1,5 @@
-# Runs the story actions G2-G9 one after another, each once its predecessor has ended; records the game's replies.
+# Runs the story actions G2-G9 one after another, each once its predecessor has ended (one marked & is sent without
+# waiting, so it runs alongside the next); records the game's replies.
 exec 3> replies.txt
 run() {
   echo "start $1"
@@ -21,9 +22,9 @@ for action in "CreatePlace(Tavern, Tavern)" "CreateCharacter(Tom, D)" "CreateCha
   "OpenFurniture(Tom, Tavern.Door)" "CloseFurniture(Tom, Tavern.Door)" "HideFurniture(Tavern.Bed)" "ShowFurniture(Tavern.Bed)" \
   "Sleep(Anna, Tavern.Bed)" "StandUp(Anna)" "Kneel(Tom)" \
   "Wave(Tom)" "Clap(Anna)" "Laugh(Tom)" "Dance(Anna)" "DanceTogether(Tom, Anna)" "Drink(Tom)" \
-  "Attack(Tom, Anna)" "Bash(Tom, Tavern.Door)" "Cast(Anna, Tom, blue)" "Die(Anna)" "Revive(Anna)" \
-  "CreateEffect(Tom, heart)" "EnableEffect(Tom, aura)" "DisableEffect(Tom, aura)" "Particle(Tom, poof)" \
+  "Attack(Tom, Anna)" "Bash(Tom, Tavern.Door)" "Cast(Anna, Tom, blue)" "Projectile(Anna, Tom)" "Die(Anna)" "Revive(Anna)" \
+  "CreateEffect(Tom, heart)" "EnableEffect(Tom, Aura)" "DisableEffect(Tom, Aura)" "Particle(Tom, poof)" \
   "PlaySound(ATTACK1, Tom, true)" "StopSound(ATTACK1, Tom)" "SetCameraMode(Focus)" \
-  "Sit(Anna, Tavern.Chair)" "Take(Tom, Coin)" "Quit()"; do
-  run "$action"
+  "&SetCameraFocus(Anna)" "Wait(0.1)" "Sit(Anna, Tavern.Chair)" "Take(Tom, Coin)" "Quit()"; do
+  case "$action" in "&"*) echo "start ${action#&}";; *) run "$action";; esac
 done

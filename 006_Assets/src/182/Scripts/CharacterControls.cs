@@ -164,6 +164,7 @@ namespace Renlavex.Controls
 
         private void StartWalking()
         {
+            stopCounter = stopCounterDuration;
             string msg = "input started walking " + name + " at " + transform.position;
             Messenger.Upload(msg);
             if (gameObject.Character() == CameraControl.Target)

@@ -49,7 +49,7 @@ namespace Renlavex.Actions
         {
             if (typeof(IOptional).IsAssignableFrom(type))
                 type = type.GetGenericArguments()[0];
-            if (type.Equals(typeof(IPosition)) && !typeof(IPosition).IsAssignableFrom(type))
+            if (type.Equals(typeof(IPosition)) && obj.GetComponent<IPosition>() == null)
                 throw new ActionArgumentException(this, "The specified target is not a valid position", arg);
             if (type.Equals(typeof(Entity)) && !obj.Entity())
                 throw new ActionArgumentException(this, "Specified argument must be an entity", arg);

@@ -55,6 +55,7 @@ namespace Renlavex.Actions
                 
                 Succeed();
             }
+            else Fail("The interface has no list");
         }
 
     }

@@ -62,8 +62,8 @@ namespace Renlavex.Actions
                     this.furniture.Close(Succeed);
                 }
             }
-            
-            Succeed();
+            else
+                Succeed();
         }
 
         protected override void OnStop()

@@ -250,6 +250,7 @@ namespace Renlavex.Actions
                 character.controls.destination = null;
 
             character.controls.EnableNavMeshObstacle();
+            Messenger.Listen -= OnStoppedWalking;
         }
 
         protected override void OnFail()

@@ -2,6 +2,7 @@ using UnityEngine;
 using Renlavex.Entities;
 using Renlavex.Api;
 using System;
+using System.Globalization;
 using Renlavex.Extensions;
 using Renlavex.Controls;
 
@@ -40,7 +41,7 @@ namespace Renlavex.Actions
         public WalkToSpot(params string[] arguments)
             : base(arguments)
         {
-            if (!(float.TryParse(Arguments[1], out x) && float.TryParse(Arguments[2], out y)) || !float.TryParse(Arguments[3], out z))
+            if (!(float.TryParse(Arguments[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(Arguments[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) || !float.TryParse(Arguments[3], NumberStyles.Float, CultureInfo.InvariantCulture, out z))
                 Error(ErrorMessages.RequiresFloats);
         }
 
@@ -175,6 +176,7 @@ namespace Renlavex.Actions
 
             character.controls.EnableNavMeshObstacle();
             GameObject.Destroy(targetObject);
+            Messenger.Listen -= OnStoppedWalking;
         }
 
         protected override void OnStop()

@@ -33,7 +33,7 @@ namespace Renlavex.Actions.Basic {
         protected override void OnStart() {
             // Get color (defaults to red)
             string color = "red";
-            color = Arguments[2]??color;
+            if (Arguments.Length > 2) color = Arguments[2]??color;
             if (!colors.ContainsKey(color.ToLower())) color = "red";
 
             // Get GameObjects
@@ -45,6 +45,7 @@ namespace Renlavex.Actions.Basic {
                 Projectiles projectileEffect = colors[color.ToLower()];
                 projectile = CreateProjectile(projectileEffect);
             }
+            else Fail(ErrorMessages.targetNotInPlace);
         }
 
         private GameObject CreateProjectile(Projectiles projectileEffect) {

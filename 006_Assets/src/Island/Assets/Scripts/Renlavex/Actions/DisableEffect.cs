@@ -26,7 +26,7 @@ namespace Renlavex.Actions {
         [Arguments(typeof(Entity))]
         public DisableEffect(params string[] args) : base(args) {
             if (Arguments.Length > 1) {
-                effect = Arguments[1];
+                effect = Arguments[1].ToLower();
             }
         }
 

@@ -185,6 +185,7 @@ namespace Renlavex.Actions {
                 if (character.controls.destination == entity.transform) character.controls.destination = null;
                 character.controls.EnableNavMeshObstacle();
             }
+            Messenger.Listen -= OnStoppedWalking;
         }
 
         protected override void OnFail() {

@@ -50,7 +50,7 @@ namespace Renlavex.Actions
 			if (Status == Status.Running)
 			{
 				if (!(CameraControl.Mode != CameraControl.CameraMode.Track && CameraControl.mostRecentTransition == this) || (canSucceed && CameraControl.ActiveBlend == null)) Succeed();
-				if (CameraControl.mostRecentTransition == this)
+				else if (CameraControl.mostRecentTransition != this)
 				{
 					Succeed();
 				}
