@@ -113,7 +113,7 @@ namespace Renlavex.Actions
             if (distance > maxDistance)
                 return 1f;
             else
-                return Math.Min(1, (maxDistance - distance) / (maxDistance - minDistance));
+                return Math.Min(1, (distance - minDistance) / (maxDistance - minDistance));
         }
     }
 }

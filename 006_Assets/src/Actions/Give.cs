@@ -10,7 +10,7 @@ namespace Renlavex.Actions
         public override int ArgumentCount { get { return 3; } }
 
         public Give(params string[] arguments) : base(arguments){
-            if (arguments[0].Equals(arguments[1]))
+            if (arguments[0].Equals(arguments[2]))
                 throw new ActionArgumentException(this, "Target must not be the same entity");
         }
 

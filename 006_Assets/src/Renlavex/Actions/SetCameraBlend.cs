@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Renlavex.Entities;
 using Renlavex.Extensions;
@@ -18,7 +19,7 @@ namespace Renlavex.Actions {
 		}
 
         public SetCameraBlend(params string[] args) : base (args) {
-            if (args.Length != 0) float.TryParse(args[0], out duration);
+            if (args.Length != 0 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float time)) duration = time;
         }
 		
 		protected override void OnStart() {

@@ -96,7 +96,7 @@ namespace Renlavex.Actions
                     if (i != 0)
                         r += ", ";
                     if (Arguments[i] != null && Arguments[i].Contains(" "))
-                        r += string.Format("{0}", Arguments[i]);
+                        r += string.Format("\"{0}\"", Arguments[i]);
                     else
                         r += Arguments[i];
                 }
@@ -123,13 +123,12 @@ namespace Renlavex.Actions
             }
             else throw new StatusException("The status for action \"" + ToString() + "\" has already been set to " + Status + " and cannot be changed to " + Status.Failed + ".");
         }
-        protected async void Succeed()
+        protected void Succeed()
         {
             if (Status == Status.Running)
             {
                 Status = Status.Succeeded;
                 OnSucceed();
-                await Task.Yield();
             }
             else throw new StatusException("The status for action \"" + ToString() + "\" has already been set to " + Status + " and cannot be changed to " + Status.Succeeded + ".");
         }

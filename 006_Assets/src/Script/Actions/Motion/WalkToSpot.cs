@@ -67,7 +67,7 @@ namespace Renlavex.Actions
             character.animation.StopPlayingAnimation();
             controls = character.controls;
 
-            if (reachCondition && canSucceed)
+            if (reachCondition)
             {
                 Succeed();
                 return;

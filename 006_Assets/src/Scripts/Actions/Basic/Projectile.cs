@@ -60,7 +60,8 @@ namespace Renlavex.Actions.Basic {
         protected override void OnUpdate() {
             if (Status == Actions.Status.Running && projectile) {
                     // When Projectile reaches target, complete Action
-                    if (projectile.transform.position == Adjust(target.transform.position)) {
+                    if (!target) Fail(ErrorMessages.placeChanged);
+                    else if (projectile.transform.position == Adjust(target.transform.position)) {
                         Succeed();
                     }
                     else if (source && target && projectile) {

@@ -79,6 +79,7 @@ namespace Renlavex.Actions {
 
 
         protected override void OnStop() {
+            if (actions != null && currentActionIndex < actions.Count && actions[currentActionIndex].Status == Status.Running) actions[currentActionIndex].Stop();
             for (int i = currentActionIndex - 1; i >= 0; i--) actions[i].Stop();
         }
     }

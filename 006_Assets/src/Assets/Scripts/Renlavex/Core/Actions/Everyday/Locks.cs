@@ -41,8 +41,7 @@ namespace Renlavex.Actions {
                     GameObject target = Place.Find(item);
 
                     if (!target) {
-                        locking = false;
-                        return (true);
+                        continue;
                     }
 
                     if (target.Character() || target.Item() || target.Furniture()) {

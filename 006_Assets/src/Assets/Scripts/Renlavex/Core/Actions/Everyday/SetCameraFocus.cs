@@ -16,6 +16,7 @@ namespace Renlavex.Actions
 		private string name;
 		private GameObject target;
 		private bool canSucceed;
+		private System.Action transitionStopped;
 
 		[Arguments(typeof(Entity))]
 		public SetCameraFocus(params string[] arguments) : base(arguments)
@@ -29,7 +30,7 @@ namespace Renlavex.Actions
 		protected override void OnStart()
 		{
 			CameraControl.mostRecentTransition = this;
-			CameraControl.Subscribe += () => { if (Status == Status.Running) Succeed(); };
+			CameraControl.Subscribe += transitionStopped = () => { if (Status == Status.Running) Succeed(); };
 			CameraControl.OnCut().AddListener(Cut);
 			CameraControl.OnBlend().AddListener(Blend);
 			CameraControl.Target = target.Entity();
@@ -61,7 +62,7 @@ namespace Renlavex.Actions
 		{
 			CameraControl.OnCut().RemoveListener(Cut);
 			CameraControl.OnBlend().RemoveListener(Blend);
-			CameraControl.Subscribe -= Succeed;
+			CameraControl.Subscribe -= transitionStopped;
 			if (CameraControl.mostRecentTransition == this) CameraControl.mostRecentTransition = null;
 		}
 
@@ -69,6 +70,7 @@ namespace Renlavex.Actions
 		{
 			CameraControl.OnCut().RemoveListener(Cut);
 			CameraControl.OnBlend().RemoveListener(Blend);
+			CameraControl.Subscribe -= transitionStopped;
 			CameraControl.StopTransition();
 		}
 	}

@@ -11,6 +11,7 @@ namespace Renlavex.Actions {
 
         private string target;
         private bool canSucceed;
+        private System.Action transitionStopped;
 
         public SetCameraMode(params string[] arguments) : base(arguments) {
             target = arguments[0].ToLower();
@@ -22,7 +23,7 @@ namespace Renlavex.Actions {
 
         protected override void OnStart() {
             CameraControl.mostRecentTransition = this;
-            CameraControl.Subscribe += () => { if (Status == Status.Running) Succeed(); };
+            CameraControl.Subscribe += transitionStopped = () => { if (Status == Status.Running) Succeed(); };
             CameraControl.OnCut().AddListener(Cut);
             CameraControl.OnBlend().AddListener(Blend);
             if (target == "track") CameraControl.Mode = CameraControl.CameraMode.Track;
@@ -47,13 +48,14 @@ namespace Renlavex.Actions {
         protected override void OnSucceed() {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
-            CameraControl.Subscribe -= Succeed;
+            CameraControl.Subscribe -= transitionStopped;
             if (CameraControl.mostRecentTransition == this) CameraControl.mostRecentTransition = null;
         }
 
         protected override void OnStop() {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
+            CameraControl.Subscribe -= transitionStopped;
             CameraControl.StopTransition();
         }
     }
