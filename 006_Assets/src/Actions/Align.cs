@@ -88,7 +88,7 @@ namespace Renlavex.Actions
                     targetPosition.position.z
                 );
                 character.transform.position = Vector3.Lerp(character.transform.position, charPos, 2f * Time.deltaTime);
-                var dist = Vector3.Distance(character.transform.position, prevPosition);
+                var dist = Vector3.Distance(character.transform.position, charPos);
 
 
                 var charAlpha = character.transform.eulerAngles.y;
@@ -113,7 +113,7 @@ namespace Renlavex.Actions
             if (distance > maxDistance)
                 return 1f;
             else
-                return Math.Min(1, (maxDistance - distance) / (maxDistance - minDistance));
+                return Math.Min(1, (distance - minDistance) / (maxDistance - minDistance));
         }
     }
 }
