@@ -29,18 +29,18 @@ namespace PlotGraph
                 Directory.CreateDirectory(directory);
             }
             path = Path(directory, path);
-            string random = path;
+            string basePath = path;
             if (path.IndexOf('.') > 0)
             {
-                random = path.Substring(0, path.LastIndexOf('.'));
+                basePath = path.Substring(0, path.LastIndexOf('.'));
             }
-            path = FilePath(random);
-            plotpath = FilePath(random + "-plot");
+            path = FilePath(basePath);
+            plotpath = FilePath(basePath + "-plot");
             int i = 1;
-            while (File.Exists(FilePath(random, i-1)))
+            while (File.Exists(FilePath(basePath, i-1)))
             {
-                path = FilePath(random, i);
-                plotpath = FilePath(random + "-plot", i);
+                path = FilePath(basePath, i);
+                plotpath = FilePath(basePath + "-plot", i);
                 i++;
             }
             File.Create(path).Close();
@@ -51,9 +51,9 @@ namespace PlotGraph
         {
             File.AppendAllLines(plotpath, new List<string> { msg });
         }
-        private string FilePath(string filename, int extension = 0)
+        private string FilePath(string filename, int number = 0)
         {
-            return string.Format("{0}{1}.txt", filename, extension.ToString());
+            return string.Format("{0}{1}.txt", filename, number.ToString());
         }
         public void Add(string text)
         {
