@@ -18,7 +18,7 @@ namespace PlotGraph
                 this.name = name;
                 this.edges = edges;
             }
-            public bool empty
+            public bool hasEdges
             {
                 get
                 {
@@ -65,9 +65,9 @@ namespace PlotGraph
                 return null;
             }
             current = new Node(state.Value, GetEdgesFor(state.Value));
-            List<string> r = Actions();
-            priorities.RemoveAll(priorities.Select(z => z.Key).Except(r).ToList());
-            r.ForEach(z => priorities.Add(z));
+            List<string> actions = Actions();
+            priorities.RemoveAll(priorities.Select(z => z.Key).Except(actions).ToList());
+            actions.ForEach(z => priorities.Add(z));
             log.Add(name);
             return state.Value;
         }
