@@ -16,7 +16,6 @@ namespace PlotGraph
         }
         protected override void PopulatePositions(string plotgraphPath)
         {
-            string s = Path(plotgraphPath);
             base.PopulatePositions(plotgraphPath);
         }
         private string Rewrite(string plotgraphPath)

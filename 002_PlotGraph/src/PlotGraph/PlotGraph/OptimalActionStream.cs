@@ -30,7 +30,6 @@ namespace PlotGraph
                         return -1;
                     }
                     buffer[j] = (byte)b;
-                    string ss = Encoding.ASCII.GetString(buffer, j, 1);
                     if (buffer[j] == 10)
                     {
 
