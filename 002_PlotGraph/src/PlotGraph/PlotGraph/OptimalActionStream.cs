@@ -34,7 +34,7 @@ namespace PlotGraph
                     {
 
                         long next = all.Position - 1;
-                        List<byte> thing = new List<byte>();
+                        List<byte> digits = new List<byte>();
                         while (true)
                         {
                             j++;
@@ -43,17 +43,17 @@ namespace PlotGraph
                             {
                                 return -1;
                             }
-                            thing.Add((byte)bb);
-                            if (thing.Last().Equals(Comma))
+                            digits.Add((byte)bb);
+                            if (digits.Last().Equals(Comma))
                             {
                                 break;
                             }
-                            if (thing.Last().Equals(-1))
+                            if (digits.Last().Equals(-1))
                             {
                                 break;
                             }
                         }
-                        long here = long.Parse(Encoding.ASCII.GetString(thing.ToArray(), 0, thing.Count-1));
+                        long here = long.Parse(Encoding.ASCII.GetString(digits.ToArray(), 0, digits.Count-1));
                         if (here >= current)
                         {
                             return next;
@@ -88,14 +88,14 @@ namespace PlotGraph
                     {
                         if (j > 0)
                         {
-                            string l = Encoding.ASCII.GetString(buffer, 0, j);
-                            if (!l.Substring(0, l.IndexOf(',')).Equals(from.ToString()))
+                            string line = Encoding.ASCII.GetString(buffer, 0, j);
+                            if (!line.Substring(0, line.IndexOf(',')).Equals(from.ToString()))
                             {
                                 break;
                             }
                             else
                             {
-                                lines.Add(l);
+                                lines.Add(line);
                             }
                         }
                         j = -1;
