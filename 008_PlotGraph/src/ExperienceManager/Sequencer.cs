@@ -27,12 +27,12 @@ namespace ExperienceManager
         internal IEnumerable<string> Fetch(string msg, out int primary)
         {
             var args = Regex.Matches(msg, @"([A-Za-z0-9.]+|""[^""]*"")");
-            List<string> aa = new List<string>();
+            List<string> arguments = new List<string>();
             for (int i = 1; i < args.Count; i++)
             {
-                aa.Add(args[i].Value);
+                arguments.Add(args[i].Value);
             }
-            return Fetch(args[0].Value, aa, out primary);
+            return Fetch(args[0].Value, arguments, out primary);
         }
 
         //'argument' indicates value in args identified by args[value]
