@@ -42,9 +42,9 @@ namespace ExperienceManager
             completedActions = new List<Medium.UnityAction>();
             foreach (var item in list)
             {
-                var ua = new Medium.UnityAction(item.Replace("*", "").Trim(), false);
-                ua.dontwait = item.Contains("*") ? false as bool? : null;
-                actions.Enqueue(ua);
+                var action = new Medium.UnityAction(item.Replace("*", "").Trim(), false);
+                action.dontwait = item.Contains("*") ? false as bool? : null;
+                actions.Enqueue(action);
             }
             Run();
         }
