@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class SelectReverseDepencies
 {
-	private class Depedency
+	private class Dependency
 	{
 		public string objectPath;
 		public UnityEngine.Object dependant;
@@ -22,7 +22,7 @@ public class SelectReverseDepencies
 			paths.Add(AssetDatabase.GUIDToAssetPath(guid));
 		}
 
-		var dependencies = new List<Depedency>();
+		var dependencies = new List<Dependency>();
 
 		string output = "Object\tDepends On\n";
 		foreach (var path in AssetDatabase.GetAllAssetPaths())
@@ -33,7 +33,7 @@ public class SelectReverseDepencies
 				{
 					if (path != selectedPath)
 					{
-							dependencies.Add(new Depedency()
+							dependencies.Add(new Dependency()
 							{
 								objectPath = selectedPath,
 								dependant = AssetDatabase.LoadAssetAtPath<UnityEngine.Object>(path)
