@@ -28,17 +28,17 @@ namespace Correlator {
 
         private List<Sequence<MacroAction>> Parse(JSONNode node, IEnumerable<Action> operators, IEnumerable<Action> actions, out string player){
             if (node != null) {
-                var sequence = new List<Sequence<MacroAction>>();
+                var sequences = new List<Sequence<MacroAction>>();
                 //determine operator for each action
                 player = node.AsObject["player"];
                 foreach (JSONNode op in node.AsObject["bindings"].AsArray) {
                     if (operators.Any(z => z.name.Equals(op["operator"].Value))) {
-                        sequence.Add(new Sequence<MacroAction>((MacroAction)operators.Single(x => x.name.Equals((string)op["operator"]))));
-                        AddActions(op, sequence.Last(), actions);
+                        sequences.Add(new Sequence<MacroAction>((MacroAction)operators.Single(x => x.name.Equals((string)op["operator"]))));
+                        AddActions(op, sequences.Last(), actions);
 
                     }
                 }
-                return sequence;
+                return sequences;
             }
             player = null;
             return new List<Sequence<MacroAction>>();
@@ -55,35 +55,35 @@ namespace Correlator {
             }
         }
 
-        private void AddBindings(JSONNode action, UAction uAction, Library.MacroAction op) {
-            for (int i = 0; i < Math.Min(uAction.action.args.Count(), action.AsArray.Count); i++) {
-                int test = 0;
-                if (int.TryParse(action.AsArray[i].Value, out test)) {
-                    if(test < op.args.Count() && op.args.ElementAt(test).Matches(uAction[i].argument)){
-                        uAction[i].Binding(test);
+        private void AddBindings(JSONNode arguments, UAction uAction, MacroAction op) {
+            for (int i = 0; i < Math.Min(uAction.action.args.Count(), arguments.AsArray.Count); i++) {
+                int index = 0;
+                if (int.TryParse(arguments.AsArray[i].Value, out index)) {
+                    if(index < op.args.Count() && op.args.ElementAt(index).Matches(uAction[i].argument)){
+                        uAction[i].Binding(index);
                     }
                 } else {
-                    uAction[i].Binding(action.AsArray[i].Value);
+                    uAction[i].Binding(arguments.AsArray[i].Value);
                 }
             }
         }
 
-        private void AddBindings(JSONNode action, UAction uAction, string op) {
-            for (int i = 0; i < Math.Min(uAction.action.args.Count(), action.AsArray.Count); i++) {
-                uAction[i].Binding(action.AsArray[i].Value);
+        private void AddBindings(JSONNode arguments, UAction uAction, string op) {
+            for (int i = 0; i < Math.Min(uAction.action.args.Count(), arguments.AsArray.Count); i++) {
+                uAction[i].Binding(arguments.AsArray[i].Value);
             }
         }
 
         internal List<Sequence<string>> ParseInput(string bindings, IEnumerable<Action> actions) {
             JSONNode node = CheckFile(bindings);
             if (node != null) {
-                var sequence = new List<Sequence<string>>();
+                var sequences = new List<Sequence<string>>();
                 foreach (JSONNode op in node.AsObject["bindings"].AsArray) {
-                    sequence.Add(new Sequence<string>(op["operator"].Value));
-                    AddActions(op, sequence.Last(), actions);
+                    sequences.Add(new Sequence<string>(op["operator"].Value));
+                    AddActions(op, sequences.Last(), actions);
 
                 }
-                return sequence;
+                return sequences;
             }
             return new List<Sequence<string>>();
         }
