@@ -16,6 +16,6 @@ namespace Library
                 yield return new MicroAction(file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1, file.LastIndexOf('.') - file.LastIndexOf(Path.DirectorySeparatorChar) - 1), File.ReadAllLines(file).Where(z => z.Contains("<type>")).Select(ParseArgument).ToList());
             }
         }
-        private Argument ParseArgument(string z) { return new Argument(collection[z.Substring(z.IndexOf('>') + 1, z.LastIndexOf('<') - z.IndexOf('>') - 1)]); }
+        private Argument ParseArgument(string line) { return new Argument(collection[line.Substring(line.IndexOf('>') + 1, line.LastIndexOf('<') - line.IndexOf('>') - 1)]); }
     }
 }
