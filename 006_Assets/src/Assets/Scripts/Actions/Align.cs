@@ -46,10 +46,10 @@ namespace Renlavex.Actions
             else
             {
                 Surface targetSurface = target.GetComponentInParent<Surface>();
-                SurfacePosition targetSurfaceaPosition = null;
-                if (targetSurface && (targetSurfaceaPosition = targetSurface.GetPosition(target.transform)))
+                SurfacePosition targetSurfacePosition = null;
+                if (targetSurface && (targetSurfacePosition = targetSurface.GetPosition(target.transform)))
                 {
-                    targetPosition = targetSurfaceaPosition.GetGroundPosition(character.transform);
+                    targetPosition = targetSurfacePosition.GetGroundPosition(character.transform);
                 }
                 else if (target.Interactable())
                 {
