@@ -49,9 +49,9 @@ namespace Renlavex.Actions
         private float timeout = 30.0f;
 
         /// <summary>
-        /// The timed out
+        /// The time at which the action times out
         /// </summary>
-        private float timedOut = 0;
+        private float deadline = 0;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Animate"/> class.
@@ -65,7 +65,7 @@ namespace Renlavex.Actions
             this.characterName = character;
             this.animation = animation;
             this.exitEvent = exitEvent;
-            this.timedOut = 0;
+            this.deadline = 0;
 
             if (animation == Character.Animations.Getup)
             {
@@ -90,7 +90,7 @@ namespace Renlavex.Actions
                     this.Succeed(); break;
                 default:
                     this.character.Animate(this.animation, e => Event(e),true);
-                    this.timedOut = Time.time + this.timeout; break;
+                    this.deadline = Time.time + this.timeout; break;
             }
         }
 
@@ -98,7 +98,7 @@ namespace Renlavex.Actions
         {
             if (Status == Status.Running)
             {
-                if (timeout > 0 && this.timedOut < Time.time)
+                if (timeout > 0 && this.deadline < Time.time)
                 {
                     Fail("Action timed out! Possible reasons maybe that the character is sitting, sleeping, or kneeling that prevent them from performing other actions");
                 }

@@ -43,9 +43,9 @@ namespace Renlavex.Actions
         private float timeout = 30.0f;
 
         /// <summary>
-        /// The timed out
+        /// The time at which the action times out
         /// </summary>
-        private float timedOut = 0;
+        private float deadline = 0;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AnimateWithEvent"/> class.
@@ -59,14 +59,14 @@ namespace Renlavex.Actions
             this.characterName = characterName;
             this.action = action;
             this.animation = animation;
-            this.timedOut = 0;
+            this.deadline = 0;
         }
 
         protected override void OnStart()
         {
             character = Entities.Place.Find(characterName).Character();
             character.Animate(this.animation, HandleEvents, true);
-            this.timedOut = Time.time + this.timeout;
+            this.deadline = Time.time + this.timeout;
         }
 
         private void HandleEvents(CharacterAnimation.AnimationExitEvent animationEvent)
@@ -86,7 +86,7 @@ namespace Renlavex.Actions
         {
             if (Status == Status.Running)
             {
-                if (timeout > 0 && this.timedOut < Time.time)
+                if (timeout > 0 && this.deadline < Time.time)
                 {
                     Fail("Action timed out! Possible reasons maybe that the character is sitting, sleeping, or kneeling that prevent them from performing other actions");
                 }
