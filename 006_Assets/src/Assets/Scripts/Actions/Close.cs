@@ -57,8 +57,7 @@ namespace Renlavex.Actions
             this.furniture = Place.Find(this.Arguments[0]).GetComponent<Furniture>();
             if (this.furniture.HasAnimation)
             {
-                double time = this.furniture.Close();
-                timeOut = Time.time + (float)time;
+                timeOut = Time.time + (float)this.furniture.Close();
             }
             else
             {

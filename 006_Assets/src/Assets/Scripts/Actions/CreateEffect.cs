@@ -36,11 +36,11 @@ namespace Renlavex.Actions {
         }
 
         protected void Create(string effect) {
-            var effectPrefab = PrefabManager.Get(effect.ToString());
+            var effectPrefab = PrefabManager.Get(effect);
             entity = Place.Find(Arguments[0]).Entity();
             var effectPosition = entity.GetEffectPosition();
             effectObject = Object.Instantiate(effectPrefab, effectPosition);
-            effectObject.name = effect.ToString();
+            effectObject.name = effect;
             effectObject.transform.localPosition = Vector3.zero;
             OnCreate(effectPosition);
             effectObject.GetComponent<ParticleSystem>().Play();
