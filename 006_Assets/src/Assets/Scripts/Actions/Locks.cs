@@ -18,23 +18,23 @@ namespace Renlavex.Actions {
             public Action root { get; set; }
         }
 
-        private static Dictionary<string, Owner> list = new Dictionary<string, Owner>();
+        private static Dictionary<string, Owner> owners = new Dictionary<string, Owner>();
         private static bool locking;
 
         internal static bool IsLocked(string item, Action root = null) {
-            return list.ContainsKey(item) && (root == null || !list[item].root.Equals(root));
+            return owners.ContainsKey(item) && (root == null || !owners[item].root.Equals(root));
         }
 
         internal static void Unlock(IUsing usingAction, List<string> objects) {
             foreach (var item in objects) {
                 if (item == null) continue;
-                if (list.ContainsKey(item) && list[item].usingAction.Equals(usingAction))
-                    list.Remove(item);
+                if (owners.ContainsKey(item) && owners[item].usingAction.Equals(usingAction))
+                    owners.Remove(item);
             }
         }
 
         internal static bool Lock(IUsing usingAction, Action root, List<string> objectsToLock) {
-            if (!locking && objectsToLock.All(z => z == null || !list.ContainsKey(z) || list[z].root.Equals(root))) {
+            if (!locking && objectsToLock.All(z => z == null || !owners.ContainsKey(z) || owners[z].root.Equals(root))) {
                 locking = true;
                 foreach (var item in objectsToLock) {
                     if (item == null) continue;
@@ -45,8 +45,8 @@ namespace Renlavex.Actions {
                     }
 
                     if (target.Character() || target.Item() || target.Furniture()) {
-                        if (!list.ContainsKey(item)) {
-                            list.Add(item, new Owner(usingAction, root));
+                        if (!owners.ContainsKey(item)) {
+                            owners.Add(item, new Owner(usingAction, root));
                         }
 
                         if (target.Character()) target.Character().controls.EnableNavMeshObstacle();
