@@ -62,7 +62,7 @@ namespace Renlavex.Actions
             return "Failed to parse action: " + actionString;
         }
 
-        internal static string animationTimeOut2 = "The furniture failed to open or close for an unkown reason";
+        internal static string furnitureAnimationFailed = "The furniture failed to open or close for an unkown reason";
         internal static string RequiresFloats = "This action requires arguments of type float";
     }
 }
