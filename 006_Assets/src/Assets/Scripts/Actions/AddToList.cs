@@ -37,14 +37,14 @@ namespace Renlavex.Actions
             if (list)
             {
                 GameObject obj = list.GetComponent<ListScript>().Add(this.objName, this.description);
-                var findObj = Place.Find(this.objName);
-                if (findObj != null)
+                var target = Place.Find(this.objName);
+                if (target != null)
                 {
-                    var findButtons = findObj.Interactable();
-                    if (findButtons != null)
+                    var interactable = target.Interactable();
+                    if (interactable != null)
                     {
                         var selected = string.Empty;
-                        var buttons = findButtons.GetButtons(out selected);
+                        var buttons = interactable.GetButtons(out selected);
                         foreach (Interactable.Button button in buttons)
                         {
                             obj.Interactable().Enable(button.name, button.icon, button.description, button.name == selected);
