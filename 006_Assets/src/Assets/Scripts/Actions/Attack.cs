@@ -22,11 +22,11 @@ namespace Renlavex.Actions
 			// By default its true
 			string character = Arguments[0];
 			string victim = Arguments[1];
-			bool dodgeOrHit = true;
+			bool hits = true;
 
 			if (Arguments.Length > 2)
 				if (Arguments[2].Equals("false"))
-					dodgeOrHit = false;
+					hits = false;
 
 			Transform characterFemaleTag = Place.Find(Arguments[0]).transform.Find("Female", true);
 			Transform victimFemaleTag = Place.Find(Arguments[1]).transform.Find("Female", true);
@@ -39,7 +39,7 @@ namespace Renlavex.Actions
 				new UsingLocal(
 					new Sequence(
 						new Conditional(
-							!dodgeOrHit,
+							!hits,
 							() => new Sequence(
 								new Face(victim, character),
 								new Align(character, victim)
@@ -51,7 +51,7 @@ namespace Renlavex.Actions
 							new PlaySound(characterFemaleTag ? "ATTACK1" : "ATTACK2", character),
 							new AnimateWithEvent(character, Character.Animations.Attack,
 								new Conditional(
-									dodgeOrHit,
+									hits,
 									() => new Parallel(
 										new CreateEffect(victim, "Blood"),
 										new PlaySound(victimFemaleTag ? "HIT1" : "HIT2", victim),
