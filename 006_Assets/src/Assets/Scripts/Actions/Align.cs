@@ -80,7 +80,6 @@ namespace Renlavex.Actions
                     Succeed();
                     return;
                 }
-                var prevPosition = character.transform.position;
 
                 var charPos = new Vector3(
                    targetPosition.position.x,
