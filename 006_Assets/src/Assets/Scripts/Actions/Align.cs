@@ -46,10 +46,10 @@ namespace Renlavex.Actions
             else
             {
                 Surface targetSurface = target.GetComponentInParent<Surface>();
-                SurfacePosition targetSurfaceaPosition = null;
-                if (targetSurface && (targetSurfaceaPosition = targetSurface.GetPosition(target.transform)))
+                SurfacePosition targetSurfacePosition = null;
+                if (targetSurface && (targetSurfacePosition = targetSurface.GetPosition(target.transform)))
                 {
-                    targetPosition = targetSurfaceaPosition.GetGroundPosition(character.transform);
+                    targetPosition = targetSurfacePosition.GetGroundPosition(character.transform);
                 }
                 else if (target.Interactable())
                 {
@@ -80,7 +80,6 @@ namespace Renlavex.Actions
                     Succeed();
                     return;
                 }
-                var prevPosition = character.transform.position;
 
                 var charPos = new Vector3(
                    targetPosition.position.x,
