@@ -16,7 +16,7 @@ namespace Renlavex.Controls
         private bool isMoving;
 
         private Vector2 previousMovement = Vector2.zero;
-        private int stopCounter = 2;
+        private int stopCounter = stopCounterDuration;
         private const int stopCounterDuration = 2;
         private Vector3 lastPosition = Vector3.zero;
 
