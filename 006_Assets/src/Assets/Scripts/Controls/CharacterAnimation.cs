@@ -70,9 +70,7 @@ namespace Renlavex.Controls
 
         private Vector3 GetVelocity()
         {
-            Vector3 worldDeltaPosition = character.controls.GetVelocity();
-
-            return transform.InverseTransformDirection(worldDeltaPosition);
+            return transform.InverseTransformDirection(character.controls.GetVelocity());
         }
 
         public void Play(Character.Animations animation, Action<AnimationExitEvent> OnDonePlaying = null, bool resetTriggers = true)
@@ -87,14 +85,14 @@ namespace Renlavex.Controls
                 animator.SetTrigger(animation.ToString());
             }
 
-            int name = Animator.StringToHash(animation.ToString());
-            if (!OnAnimationFinished.ContainsKey(name))
+            int hash = Animator.StringToHash(animation.ToString());
+            if (!OnAnimationFinished.ContainsKey(hash))
             {
-                OnAnimationFinished.Add(name, OnDonePlaying);
+                OnAnimationFinished.Add(hash, OnDonePlaying);
             }
             else
             {
-                OnAnimationFinished[name] = OnDonePlaying;
+                OnAnimationFinished[hash] = OnDonePlaying;
             }
         }
 
