@@ -44,11 +44,11 @@ namespace Renlavex.Entities
         {
             int max = 100;
             float value = 0;
-            float value2 = max;
-            int sad = 4;
+            float oldValue = max;
+            int sad = (int)Expressions.SAD;
             int index = (int)activeEx;
             int newIndex = (int)System.Enum.Parse(typeof(Expressions), expression);
-            while (value < max || value2 > 0)
+            while (value < max || oldValue > 0)
             {
                 foreach (GameObject obj in blendshapeObjects)
                 {
@@ -58,18 +58,18 @@ namespace Renlavex.Entities
                         renderer.SetBlendShapeWeight(newIndex, value);
                         if (expression == Expressions.SCARED.ToString()) renderer.SetBlendShapeWeight(sad, value / 2);
                     }
-                    if (newIndex == 5)
+                    if (newIndex == (int)Expressions.ASLEEP)
                     {
-                        renderer.SetBlendShapeWeight(5, 100);
+                        renderer.SetBlendShapeWeight((int)Expressions.ASLEEP, 100);
                     }
-                    if (activeEx != Expressions.NEUTRAL) renderer.SetBlendShapeWeight(index, value2);
+                    if (activeEx != Expressions.NEUTRAL) renderer.SetBlendShapeWeight(index, oldValue);
                     if(activeEx == Expressions.SCARED && expression != Expressions.SAD.ToString()) renderer.SetBlendShapeWeight(sad, Mathf.Max(0f, renderer.GetBlendShapeWeight(sad) - 5));
                 }
                 yield return new WaitForSecondsRealtime(0.001f);
                 value += 5;
                 if (value > max) value = max;
-                value2 -= 5;
-                if (value2 < 0) value2 = 0;
+                oldValue -= 5;
+                if (oldValue < 0) oldValue = 0;
             }
             FullReset(newIndex, expression);
             activeEx = (Expressions)System.Enum.Parse(typeof(Expressions), expression);
@@ -78,7 +78,7 @@ namespace Renlavex.Entities
         private void FullReset(int expIndex, string expression)
         {
             int index = (int)activeEx;
-            int sad = 4;
+            int sad = (int)Expressions.SAD;
             foreach (GameObject obj in blendshapeObjects)
             {
                 SkinnedMeshRenderer renderer = obj.GetComponent<SkinnedMeshRenderer>();
@@ -89,9 +89,9 @@ namespace Renlavex.Entities
                 }
                 if (activeEx != Expressions.NEUTRAL) renderer.SetBlendShapeWeight(index, 0);
                 if (activeEx == Expressions.SCARED && expression != Expressions.SAD.ToString()) renderer.SetBlendShapeWeight(sad, 0);
-                if (expIndex == 5)
+                if (expIndex == (int)Expressions.ASLEEP)
                 {
-                    renderer.SetBlendShapeWeight(5,100);
+                    renderer.SetBlendShapeWeight((int)Expressions.ASLEEP,100);
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace Renlavex.Entities
             foreach (GameObject obj in blendshapeObjects)
             {
                 SkinnedMeshRenderer renderer = obj.GetComponent<SkinnedMeshRenderer>();
-                renderer.SetBlendShapeWeight(5, 100);
+                renderer.SetBlendShapeWeight((int)Expressions.ASLEEP, 100);
             }
         }
 
@@ -159,8 +159,7 @@ namespace Renlavex.Entities
                     activeFacialHair.Add(hairPiece);
                     hairPiece.SetActive(true);
                 }
-                Color color = SetHairColor.GetColor(activeColor);
-                SetColor(color, activeColor);
+                SetColor(SetHairColor.GetColor(activeColor), activeColor);
                 activeHairStyle = name;
             }
         }
