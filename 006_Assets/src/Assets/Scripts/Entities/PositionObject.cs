@@ -13,11 +13,11 @@ namespace Renlavex.Entities
         private bool rightHand;
         private GameObject random;
 
-        public PositionObject(GameObject c, GameObject t, string hand = "left", int i = -1)
+        public PositionObject(GameObject target, GameObject position, string hand = "left", int positionIndex = -1)
         {
-            target = c;
-            position = t;
-            positionIndex = i;
+            this.target = target;
+            this.position = position;
+            this.positionIndex = positionIndex;
             rightHand = hand == "left" ? false : true;
         }
 
