@@ -68,12 +68,11 @@ namespace Renlavex.Entities
             {
                 foreach (SkinnedMeshRenderer skinnedMeshRenderer in GetComponentsInChildren<SkinnedMeshRenderer>())
                 {
-                    string bStr = blendShape;
-                    int blendShapeIndex = skinnedMeshRenderer.sharedMesh.GetBlendShapeIndex(bStr);
+                    int blendShapeIndex = skinnedMeshRenderer.sharedMesh.GetBlendShapeIndex(blendShape);
 
-                    if (bStr.Contains("__") && bStr.Contains("Genesis3"))
+                    if (blendShape.Contains("__") && blendShape.Contains("Genesis3"))
                     {
-                        var split = bStr.Split(new string[] { "__" }, System.StringSplitOptions.RemoveEmptyEntries);
+                        var split = blendShape.Split(new string[] { "__" }, System.StringSplitOptions.RemoveEmptyEntries);
                         string trimmed = split[split.Length - 1];
 
                         for (int j = 0; j < skinnedMeshRenderer.sharedMesh.blendShapeCount; j++)
