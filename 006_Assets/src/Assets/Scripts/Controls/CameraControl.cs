@@ -25,7 +25,7 @@ namespace Renlavex.Controls
 
         public static Action mostRecentTransition = null;
 
-        private static float m_Time = 0.75f;
+        private static float defaultBlendTime = 0.75f;
 
         public enum CameraMode { Follow, Track, Focus }
         public static CameraMode Mode { get { return instance.mode; } set { SetMode(value); } }
@@ -141,7 +141,7 @@ namespace Renlavex.Controls
         public static void SetBlend(float time)
         {
             StopTransition();
-            instance.brain.m_DefaultBlend.m_Time = m_Time = time;
+            instance.brain.m_DefaultBlend.m_Time = defaultBlendTime = time;
         }
 
         internal static void StopTransition()
@@ -159,7 +159,7 @@ namespace Renlavex.Controls
         private static void SetTarget(Entity target)
         {
             if (instance.currentTargetPlace != target?.CurrentPlace) instance.brain.m_DefaultBlend.m_Time = 0.0f;
-            else instance.brain.m_DefaultBlend.m_Time = m_Time;
+            else instance.brain.m_DefaultBlend.m_Time = defaultBlendTime;
 
             instance.currentTargetPlace = target?.CurrentPlace;
 
