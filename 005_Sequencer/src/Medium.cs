@@ -461,7 +461,7 @@ namespace Medium
             d.Add(new Sequence("input Go", "Home.Door")
                 .Add("WalkTo", false, "Player", "Home.Door")
                 .Add("DisableInput", true)
-                .Add((a, _) => _.icons.DisableAll("Home.Door", "OpenInitial"), false)
+                .Add((a, _) => _.icons.Disable("Home.Door", "OpenInitial"), false)
                 .Add((a, _) => $"Exit({a[0]}, {a[1]}, true)", false, "Player", "Home.Door")
                 .Add((a, _) => $"Enter({a[0]}, {a[1]}, true)", false, "Player", "Cottage.Door")
                 .Add((a, _) => _.fluents.Set("PlayerLocation", "Cottage"))

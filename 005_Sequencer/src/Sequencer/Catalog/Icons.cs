@@ -50,7 +50,7 @@ namespace Medium
         }
 
         // Disable a particular icon
-        internal string DisableAll(string name, string icon)
+        internal string Disable(string name, string icon)
         {
             if (ContainsKey(name))
             {
