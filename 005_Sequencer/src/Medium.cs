@@ -367,7 +367,7 @@ namespace Medium
                 .Add("Die", false, "victim")
                 .Add((a, _) => _.icons.Enable(a[0], "Loot", "Loot", "Loot " + a[0], true), false, "victim")
                 .Add((a, _) => $"Sheathe({a[0]}, {_.lists.Get("name", a[0], "sword", bool.TrueString)})", false, "attacker")
-                .Add((a, _) => a[0].Equals("Player") ? Reset(_) : (a[1].Equals("Player") ? new List<string>() { "EnableInput()" } : new List<string>()), false, "victim", "attacker"));
+                .Add((a, _) => a[0].Equals("Player") ? Lose(_) : (a[1].Equals("Player") ? new List<string>() { "EnableInput()" } : new List<string>()), false, "victim", "attacker"));
 
 
             d.Add(new Sequence("input Put", "container")
@@ -542,7 +542,7 @@ namespace Medium
             return new List<string>() { "SetNarration(You saved your grandmother!)".GetString(), "ShowNarration()" };
         }
 
-        private List<string> Reset(Database d)
+        private List<string> Lose(Database d)
         {
             d.fluents.SetTrue("GameOver");
             return new List<string>() { "SetNarration(You failed!)".GetString(), "ShowNarration()" };
