@@ -66,9 +66,9 @@ namespace Medium
         }
 
         public void Initialize(List<string> list) {
-            foreach (var a in list.Where(z => z.StartsWith("SetPosition")))
+            foreach (var command in list.Where(z => z.StartsWith("SetPosition")))
             {
-                var captures = Regex.Matches(a, @"[^\(,\)]+");
+                var captures = Regex.Matches(command, @"[^\(,\)]+");
                 if (captures.Count > 0)
                 {
                     var args = GetArgs(captures).ToList();
@@ -83,9 +83,9 @@ namespace Medium
                 }
             }
             
-            foreach (var a in list.Where(z => z.StartsWith("EnableIcon")))
+            foreach (var command in list.Where(z => z.StartsWith("EnableIcon")))
             {
-                var captures = Regex.Matches(a, @"[^\(,\)]+");
+                var captures = Regex.Matches(command, @"[^\(,\)]+");
                 if (captures.Count > 0)
                 {
                     var args = GetArgs(captures).ToList();
