@@ -9,12 +9,12 @@ namespace Medium
         private string value;
         public ActionGetter(string value, List<Argument> args)
         {
-            int x = 0;
+            int index = 0;
          
             string output = string.Format("{0}(", value);
-            foreach (Argument z in args)
+            foreach (Argument argument in args)
             {
-                output += (int.TryParse(z.ToString(), out x) ? "{" + z.ToString() + "}" : z.ToString());
+                output += (int.TryParse(argument.ToString(), out index) ? "{" + argument.ToString() + "}" : argument.ToString());
                 output += ", ";
             }
 
