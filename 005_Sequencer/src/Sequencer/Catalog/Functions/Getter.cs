@@ -7,12 +7,12 @@ namespace Medium
     /// <summary>
     /// Wraps a task function and calls it with its resolved arguments
     /// </summary>
-    internal class Getter<input> : IGetter where input : class
+    internal class Getter<TFunction> : IGetter where TFunction : class
     {
         private dynamic function;
         private List<Argument> args;
 
-        internal Getter(input function, List<Argument> args = null)
+        internal Getter(TFunction function, List<Argument> args = null)
         {
             this.function = function;
             this.args = args;
