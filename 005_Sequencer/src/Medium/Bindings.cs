@@ -65,7 +65,7 @@ namespace Medium
 
         private string Process(string key, Binding binding)
         {
-            string value = binding.value.ToString();
+            string value = binding.value;
             Group group = Regex.Match(key, @"(?<=input\s\S+\s)(?<args>\S+(?:\s*))+").Groups["args"];
 
             for (int i = 0; i < group.Captures.Count; i++)
