@@ -66,9 +66,9 @@ namespace Medium
         }
 
         public void Initialize(List<string> list) {
-            foreach (var a in list.Where(z => z.StartsWith("SetPosition")))
+            foreach (var command in list.Where(z => z.StartsWith("SetPosition")))
             {
-                var captures = Regex.Matches(a, @"[^\(,\)]+");
+                var captures = Regex.Matches(command, @"[^\(,\)]+");
                 if (captures.Count > 0)
                 {
                     var args = GetArgs(captures).ToList();
@@ -83,9 +83,9 @@ namespace Medium
                 }
             }
             
-            foreach (var a in list.Where(z => z.StartsWith("EnableIcon")))
+            foreach (var command in list.Where(z => z.StartsWith("EnableIcon")))
             {
-                var captures = Regex.Matches(a, @"[^\(,\)]+");
+                var captures = Regex.Matches(command, @"[^\(,\)]+");
                 if (captures.Count > 0)
                 {
                     var args = GetArgs(captures).ToList();
@@ -367,7 +367,7 @@ namespace Medium
                 .Add("Die", false, "victim")
                 .Add((a, _) => _.icons.Enable(a[0], "Loot", "Loot", "Loot " + a[0], true), false, "victim")
                 .Add((a, _) => $"Sheathe({a[0]}, {_.lists.Get("name", a[0], "sword", bool.TrueString)})", false, "attacker")
-                .Add((a, _) => a[0].Equals("Player") ? Reset(_) : (a[1].Equals("Player") ? new List<string>() { "EnableInput()" } : new List<string>()), false, "victim", "attacker"));
+                .Add((a, _) => a[0].Equals("Player") ? Lose(_) : (a[1].Equals("Player") ? new List<string>() { "EnableInput()" } : new List<string>()), false, "victim", "attacker"));
 
 
             d.Add(new Sequence("input Put", "container")
@@ -461,7 +461,7 @@ namespace Medium
             d.Add(new Sequence("input Go", "Home.Door")
                 .Add("WalkTo", false, "Player", "Home.Door")
                 .Add("DisableInput", true)
-                .Add((a, _) => _.icons.DisableAll("Home.Door", "OpenInitial"), false)
+                .Add((a, _) => _.icons.Disable("Home.Door", "OpenInitial"), false)
                 .Add((a, _) => $"Exit({a[0]}, {a[1]}, true)", false, "Player", "Home.Door")
                 .Add((a, _) => $"Enter({a[0]}, {a[1]}, true)", false, "Player", "Cottage.Door")
                 .Add((a, _) => _.fluents.Set("PlayerLocation", "Cottage"))
@@ -542,7 +542,7 @@ namespace Medium
             return new List<string>() { "SetNarration(You saved your grandmother!)".GetString(), "ShowNarration()" };
         }
 
-        private List<string> Reset(Database d)
+        private List<string> Lose(Database d)
         {
             d.fluents.SetTrue("GameOver");
             return new List<string>() { "SetNarration(You failed!)".GetString(), "ShowNarration()" };
