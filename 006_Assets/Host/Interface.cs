@@ -1,4 +1,4 @@
-// The host's interface (issue 8): the parts under "UI" that the interface scripts look up (narration, the dialog, the
+// The host's interface: the parts under "UI" that the interface scripts look up (narration, the dialog, the
 // list's texts and images, the radial menu, the main menu and the credits), with the buttons the Unity scene wires to
 // them; the interface drawn as console lines ("screen <part> <what it shows>", on each change); and two more typed
 // device commands:

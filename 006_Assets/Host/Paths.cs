@@ -1,4 +1,4 @@
-// The host's placeholders for playing the shipped story on foot (issue 11): each place has ground, so a click beside
+// The host's placeholders for playing the shipped story on foot: each place has ground, so a click beside
 // anything clickable walks the player there (Renlavex.Controls.Input.ManageClick); doors and gates have a body to
 // click; a path end (Exit, ...End) is an area (the BoxCollider that WalkTo's path check looks for) with a Position
 // "Default" that reports the player walking onto it as "input arrived Player position Cottage.Exit". A portal's In and

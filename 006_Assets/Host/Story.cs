@@ -1,4 +1,4 @@
-// The host's placeholders for the story actions (G2-G9): what the actions look up on bodies (the animator with a
+// The host's placeholders for the story actions: what the actions look up on bodies (the animator with a
 // state for each animation the actions play, reported back by AnimationExit; looks; eyes; sound; effect position;
 // focus camera), the place Tavern (a door, a chair, a bed, a table and a corner), the effect and projectile prefabs
 // by name, and the sound effects. When the game has quit, the host prints where the characters and items are
