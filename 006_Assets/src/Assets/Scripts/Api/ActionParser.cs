@@ -35,12 +35,11 @@ namespace Renlavex.Api
             {
                 for (; i < actionString.Length; i++)
                 {
-                    var j = i;
-                    if (actionString[j] == '(')
+                    if (actionString[i] == '(')
                     {
                         break;
                     }
-                    name += actionString[j].ToString();
+                    name += actionString[i].ToString();
                 }
                 i++;
                 for (; i < actionString.Length; i++)
@@ -98,15 +97,15 @@ namespace Renlavex.Api
 
             if (actionTypes.ContainsKey(name))
             {
-                Action a = null; ;
+                Action action = null;
                 if (arguments.Count > 0)
-                    a = Activator.CreateInstance(actionTypes[name], new object[] { arguments.ToArray() }) as Action;
+                    action = Activator.CreateInstance(actionTypes[name], new object[] { arguments.ToArray() }) as Action;
                 else if (actionTypes[name].GetConstructor(Type.EmptyTypes) != null)
-                    a = Activator.CreateInstance(actionTypes[name]) as Action;
+                    action = Activator.CreateInstance(actionTypes[name]) as Action;
                 else
                     throw new NotEnoughArgumentException(name);
-                a.String = actionString;
-                return a;
+                action.String = actionString;
+                return action;
             }
             else
             {
@@ -124,14 +123,14 @@ namespace Renlavex.Api
 
             if (actionTypes.ContainsKey(name))
             {
-                Action a = null;
+                Action action = null;
                 if (args.Length > 0)
-                    a = Activator.CreateInstance(actionTypes[name], new object[] { args }) as Action;
+                    action = Activator.CreateInstance(actionTypes[name], new object[] { args }) as Action;
                 else if (actionTypes[name].GetConstructor(Type.EmptyTypes) != null)
-                    a = Activator.CreateInstance(actionTypes[name]) as Action;
+                    action = Activator.CreateInstance(actionTypes[name]) as Action;
                 else
                     throw new NotEnoughArgumentException(name);
-                return a;
+                return action;
             }
             else
             {
