@@ -78,8 +78,7 @@ namespace Renlavex.Api
                     }
                     if (entry.action.StartsWith("Player started"))
                     {
-                        int index = 0;
-                        index = j;
+                        int index = j;
                         while (index < entries.Count && !entries[index].action.StartsWith("Player arrived") && !entries[index].action.StartsWith("Player stopped")
                             && !(entries[index].action.StartsWith("started") && entries[index].action.Contains("Player")))
                             index++;
@@ -88,8 +87,7 @@ namespace Renlavex.Api
                             if (entries[index].action.StartsWith("Player arrived"))
                                 arrivedMsg = entries[index];
                             string[] msg = GetCorddinates(entries[index].action).Select(z => z.ToString()).ToArray();
-                            string test = string.Format("start WalkToSpot(Player, {0}, {1}, {2})", msg);
-                            ConsoleExperienceManager.Console.WriteLine(test);
+                            ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", msg));
                             string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", msg);
                             ConsoleExperienceManager.Console.WriteLine("@Waiting for: " + succeeded);
                             while (!console.Contains(succeeded)) { }
@@ -103,8 +101,7 @@ namespace Renlavex.Api
                         if (entry != arrivedMsg)
                         {
                             string[] msg = GetCorddinates(entry.action).Select(z => z.ToString()).ToArray();
-                            string test = string.Format("start WalkToSpot(Player, {0}, {1}, {2})", msg);
-                            ConsoleExperienceManager.Console.WriteLine(test);
+                            ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", msg));
                             string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", msg);
                             ConsoleExperienceManager.Console.WriteLine("@Waiting for: " + succeeded);
                             while (!console.Contains(succeeded)) { }
@@ -148,7 +145,7 @@ namespace Renlavex.Api
 
         private string Reconstruct(string msg, List<Match> group)
         {
-            string device = string.Format("start {0}(", Regex.Match(msg, @"(?<= )\S+(?=\()").Value);
+            string command = string.Format("start {0}(", Regex.Match(msg, @"(?<= )\S+(?=\()").Value);
             for (int i = 0; i < group.Count; i++)
             {
                 Match m = group[i];
@@ -157,14 +154,14 @@ namespace Renlavex.Api
                 {
                     argument = string.Format("'{0}'", argument);
                 }
-                device += argument;
+                command += argument;
                 if (i + 1 < group.Count)
                 {
-                    device += ", ";
+                    command += ", ";
                 }
             }
-            device += ")";
-            return device;
+            command += ")";
+            return command;
         }
 
         private List<float> GetCorddinates(string log)
