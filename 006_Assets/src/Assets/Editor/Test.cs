@@ -176,14 +176,12 @@ namespace Renlavex.Api
             if (state != 1) return;
             if (item.Contains("Player"))
             {
-                string test = "SetPosition(Player, Test)";
-                StartAndWait(test);
+                StartAndWait("SetPosition(Player, Test)");
             }
             if (item.Contains("NPC"))
             {
-                string test = "SetPosition(NPC, Test.NPC)";
                 ConsoleExperienceManager.Console.WriteLine(Start("SetExpression(NPC)"));
-                StartAndWait(test);
+                StartAndWait("SetPosition(NPC, Test.NPC)");
             }
         }
         private bool StartAndWait(string msg)
