@@ -10,9 +10,7 @@ namespace ConsoleExperienceManager
         {
             public static Pair<T1, T2> New<T1, T2>(T1 first, T2 second)
             {
-                Pair<T1, T2> pair = new Pair<T1, T2>(first, second);
-
-                return pair;
+                return new Pair<T1, T2>(first, second);
             }
         }
     }
