@@ -67,8 +67,8 @@ namespace Renlavex.UI {
         }
 
         public void Clear() {
-            foreach (ButtonData data in data) { // Each data object
-                Destroy(data.gameObject);
+            foreach (ButtonData buttonData in data) { // Each data object
+                Destroy(buttonData.gameObject);
             }
 
             data.Clear();

@@ -200,10 +200,10 @@ namespace Renlavex.UI
             EventTrigger trigger = target.GetComponent<EventTrigger>();
             if (!trigger) trigger = target.AddComponent<EventTrigger>();
 
-            var te = new EventTrigger.Entry();
-            te.eventID = EventTriggerType.PointerClick;
-            te.callback.AddListener((data) => { Close(); });
-            trigger.triggers.Add(te);
+            var entry = new EventTrigger.Entry();
+            entry.eventID = EventTriggerType.PointerClick;
+            entry.callback.AddListener((data) => { Close(); });
+            trigger.triggers.Add(entry);
         }
 
         public void Selected(ButtonData data)
