@@ -75,8 +75,8 @@ namespace Renlavex.Actions
         {
             get
             {
-                var tgt = target.GetComponent<Portal>();
-                if (tgt && tgt.isPath && tgt.DefaultPosition.GetComponent<BoxCollider>().Contains(character.transform.position))
+                var portal = target.GetComponent<Portal>();
+                if (portal && portal.isPath && portal.DefaultPosition.GetComponent<BoxCollider>().Contains(character.transform.position))
                     return true;
                 else
                     return false;
@@ -162,9 +162,9 @@ namespace Renlavex.Actions
             }
             else if(target.Interactable())
             {
-                var timt = target.Interactable().Arrow(relative);
-                if (timt != null)
-                    transform = timt;
+                var arrow = target.Interactable().Arrow(relative);
+                if (arrow != null)
+                    transform = arrow;
                 else if (target.Entity())
                 {
                     transform = target.Entity().DefaultPosition;
