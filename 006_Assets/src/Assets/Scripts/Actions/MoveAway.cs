@@ -134,7 +134,6 @@ namespace Renlavex.Actions {
                             character.controls.destination = entity.transform;
 
                             if (character.Standing) {
-                                var old = character.transform.eulerAngles.y;
                                 UpdateRotation(character, mover.destination);
                             }
 

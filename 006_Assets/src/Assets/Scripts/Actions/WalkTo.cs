@@ -209,7 +209,6 @@ namespace Renlavex.Actions
                     character.controls.destination = originalTarget.transform;
                     if(character.Standing)
                     {
-                        var curr = character.transform.eulerAngles.y;
                         UpdateRotation(Position(character.transform));
                     }
 

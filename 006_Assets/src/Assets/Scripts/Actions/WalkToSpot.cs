@@ -142,7 +142,6 @@ namespace Renlavex.Actions
 
                     if (character.Standing)
                     {
-                        var curr = character.transform.eulerAngles.y;
                         UpdateRotation(targetObject.transform);
                     }
 
