@@ -151,10 +151,10 @@ namespace Renlavex.Actions {
                 }
             }
 		}
-        void OnStoppedWalking(string format) {
+        void OnStoppedWalking(string message) {
             if (this.Status == Status.Running) {
                 foreach (var pair in characters) {
-                    if (format.Contains(pair.Key.name) && format.ToLower().Contains("stopped walking") && 
+                    if (message.Contains(pair.Key.name) && message.ToLower().Contains("stopped walking") && 
                         !Locks.IsLocked(pair.Key.name, root) &&
                         !pair.Value.reached) {
                         if (pair.Value.stopCounter < stopThreshold) pair.Value.stopCounter++;

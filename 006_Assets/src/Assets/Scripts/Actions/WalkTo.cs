@@ -117,17 +117,17 @@ namespace Renlavex.Actions
             Messenger.Listen += OnStoppedWalking;
         }
 
-        private void OnStoppedWalking(string format)
+        private void OnStoppedWalking(string message)
         {
             if (Status == Status.Running)
             {
-                if (target.Character() && format.Equals(string.Format("input arrived {0} position {1}", character.name, target.name)))
+                if (target.Character() && message.Equals(string.Format("input arrived {0} position {1}", character.name, target.name)))
                 {
                     Succeed();
                     return;
                 }
 
-                if (format.Contains(character.name) && format.ToLower().Contains("stopped walking")
+                if (message.Contains(character.name) && message.ToLower().Contains("stopped walking")
                     && !Locks.IsLocked(character.name, root)
                     && !Locks.IsLocked(target.name, root))
                 {

@@ -89,11 +89,11 @@ namespace Renlavex.Actions
 
         }
 
-        private void OnStoppedWalking(string format)
+        private void OnStoppedWalking(string message)
         {
             if (Status == Status.Running)
             {
-                if (format.Contains(character.name) && format.ToLower().Contains("stopped walking")
+                if (message.Contains(character.name) && message.ToLower().Contains("stopped walking")
                     && !Locks.IsLocked(character.name, root))
                 {
                     if(!reachCondition)
