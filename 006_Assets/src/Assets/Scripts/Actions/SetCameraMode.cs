@@ -9,15 +9,15 @@ namespace Renlavex.Actions {
         public override string Name => "SetCameraMode";
         public override int ArgumentCount => 1;
 
-        private string target;
+        private string mode;
         private bool canSucceed;
         private System.Action transitionStopped;
 
         public SetCameraMode(params string[] arguments) : base(arguments) {
-            target = arguments[0].ToLower();
-            if (target != "track" &&
-                target != "follow" &&
-                target != "focus")
+            mode = arguments[0].ToLower();
+            if (mode != "track" &&
+                mode != "follow" &&
+                mode != "focus")
                 throw new ActionArgumentException(this, "Specified camera mode does not exist");
         }
 
@@ -26,9 +26,9 @@ namespace Renlavex.Actions {
             CameraControl.Subscribe += transitionStopped = () => { if (Status == Status.Running) Succeed(); };
             CameraControl.OnCut().AddListener(Cut);
             CameraControl.OnBlend().AddListener(Blend);
-            if (target == "track") CameraControl.Mode = CameraControl.CameraMode.Track;
-            else if (target == "follow") CameraControl.Mode = CameraControl.CameraMode.Follow;
-            else if (target == "focus") CameraControl.Mode = CameraControl.CameraMode.Focus;
+            if (mode == "track") CameraControl.Mode = CameraControl.CameraMode.Track;
+            else if (mode == "follow") CameraControl.Mode = CameraControl.CameraMode.Follow;
+            else if (mode == "focus") CameraControl.Mode = CameraControl.CameraMode.Focus;
         }
 
         private void Blend(ICinemachineCamera arg0, ICinemachineCamera arg1) {
