@@ -36,12 +36,12 @@ namespace Renlavex.Actions
 			CameraControl.Target = target.Entity();
 		}
 
-		private void Blend(ICinemachineCamera arg0, ICinemachineCamera arg1)
+		private void Blend(ICinemachineCamera incoming, ICinemachineCamera outgoing)
 		{
 			canSucceed = true;
 		}
 
-		private void Cut(CinemachineBrain arg0)
+		private void Cut(CinemachineBrain brain)
 		{
 			canSucceed = true;
 		}

@@ -31,11 +31,11 @@ namespace Renlavex.Actions {
             else if (mode == "focus") CameraControl.Mode = CameraControl.CameraMode.Focus;
         }
 
-        private void Blend(ICinemachineCamera arg0, ICinemachineCamera arg1) {
+        private void Blend(ICinemachineCamera incoming, ICinemachineCamera outgoing) {
             canSucceed = true;
         }
 
-        private void Cut(CinemachineBrain arg0) {
+        private void Cut(CinemachineBrain brain) {
             canSucceed = true;
         }
 
