@@ -24,9 +24,9 @@ namespace Renlavex.Actions {
             character = Place.Find(Arguments[0]).Character();
             item = Place.Find(Arguments[1]);
 
-            character.Animate(Character.Animations.Sheathe, a => {
-                if (Status == Status.Running && a == CharacterAnimation.AnimationExitEvent.OnFinished) item.Banish();
-                if (Status == Status.Running && a == CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished) Succeed();
+            character.Animate(Character.Animations.Sheathe, animationEvent => {
+                if (Status == Status.Running && animationEvent == CharacterAnimation.AnimationExitEvent.OnFinished) item.Banish();
+                if (Status == Status.Running && animationEvent == CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished) Succeed();
             }, true);
         }
 
