@@ -40,8 +40,8 @@ namespace Renlavex.Actions
             this.particleName = this.Arguments[1];
             this.target = Place.Find(this.Arguments[0]);
             
-            var clone = PrefabManager.Get(this.particleName);
-            Object.Destroy(UnityEngine.Object.Instantiate(clone, this.target.Character().EffectPosition),4.0f);
+            var prefab = PrefabManager.Get(this.particleName);
+            Object.Destroy(UnityEngine.Object.Instantiate(prefab, this.target.Character().EffectPosition),4.0f);
             
             Succeed();
         }
