@@ -32,14 +32,14 @@ namespace Renlavex.Actions
         { 
             foreach (string item in this.objectsToLock)
             {
-                var c = Place.Find(item)?.Character();
-                if (c != null)
+                var character = Place.Find(item)?.Character();
+                if (character != null)
                 {
-                    if (place != null) if (place != c.CurrentPlace) { 
+                    if (place != null) if (place != character.CurrentPlace) { 
                             this.Error("Target must be in the same place as the character");
                             break;
                     }
-                    this.place = c.CurrentPlace;
+                    this.place = character.CurrentPlace;
                 }
             }
         }
