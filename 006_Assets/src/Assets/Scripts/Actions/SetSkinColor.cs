@@ -75,15 +75,15 @@ namespace Renlavex.Actions
 
         private Color Lerp()
         {
-            float a = 2.6f;
-            float b = 6.3f;
+            float firstStop = 2.6f;
+            float secondStop = 6.3f;
 
-            if (skin < a)
-                return Color.Lerp(colors[0], colors[1], skin / a);
-            else if (skin < b)
-                return Color.Lerp(colors[1], colors[2], (skin - a) / (b - a));
+            if (skin < firstStop)
+                return Color.Lerp(colors[0], colors[1], skin / firstStop);
+            else if (skin < secondStop)
+                return Color.Lerp(colors[1], colors[2], (skin - firstStop) / (secondStop - firstStop));
             else
-                return Color.Lerp(colors[2], colors[3], (skin - b) / (10 - b));
+                return Color.Lerp(colors[2], colors[3], (skin - secondStop) / (10 - secondStop));
         }
     }
 }
