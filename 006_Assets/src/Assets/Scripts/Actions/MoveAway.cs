@@ -169,8 +169,8 @@ namespace Renlavex.Actions {
         protected void UpdateRotation(Character character, Vector3 target) {
             var targetRotation = Quaternion.LookRotation(-character.transform.position + target);
             targetRotation = new Quaternion(0, targetRotation.y, 0, targetRotation.w);
-            var d = Mathf.Min(6 * Time.deltaTime, 1f);
-            character.transform.rotation = Quaternion.Lerp(character.transform.rotation, targetRotation, d);
+            var delta = Mathf.Min(6 * Time.deltaTime, 1f);
+            character.transform.rotation = Quaternion.Lerp(character.transform.rotation, targetRotation, delta);
             return;
         }
 
