@@ -12,7 +12,7 @@ namespace Renlavex.Actions
     /// Directs a character to walk towards specified coordinates
     /// </summary>
     /// <example>
-    /// WalkTo(John, -5, 1, -3)
+    /// WalkToSpot(John, -5, 1, -3)
     /// </example>
     [Serializable]
     public class WalkToSpot : Action
