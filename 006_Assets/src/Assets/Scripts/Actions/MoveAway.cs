@@ -134,7 +134,6 @@ namespace Renlavex.Actions {
                             character.controls.destination = entity.transform;
 
                             if (character.Standing) {
-                                var old = character.transform.eulerAngles.y;
                                 UpdateRotation(character, mover.destination);
                             }
 
@@ -152,10 +151,10 @@ namespace Renlavex.Actions {
                 }
             }
 		}
-        void OnStoppedWalking(string format) {
+        void OnStoppedWalking(string message) {
             if (this.Status == Status.Running) {
                 foreach (var pair in characters) {
-                    if (format.Contains(pair.Key.name) && format.ToLower().Contains("stopped walking") && 
+                    if (message.Contains(pair.Key.name) && message.ToLower().Contains("stopped walking") && 
                         !Locks.IsLocked(pair.Key.name, root) &&
                         !pair.Value.reached) {
                         if (pair.Value.stopCounter < stopThreshold) pair.Value.stopCounter++;
@@ -170,8 +169,8 @@ namespace Renlavex.Actions {
         protected void UpdateRotation(Character character, Vector3 target) {
             var targetRotation = Quaternion.LookRotation(-character.transform.position + target);
             targetRotation = new Quaternion(0, targetRotation.y, 0, targetRotation.w);
-            var d = Mathf.Min(6 * Time.deltaTime, 1f);
-            character.transform.rotation = Quaternion.Lerp(character.transform.rotation, targetRotation, d);
+            var delta = Mathf.Min(6 * Time.deltaTime, 1f);
+            character.transform.rotation = Quaternion.Lerp(character.transform.rotation, targetRotation, delta);
             return;
         }
 

@@ -75,8 +75,8 @@ namespace Renlavex.Actions
         {
             get
             {
-                var tgt = target.GetComponent<Portal>();
-                if (tgt && tgt.isPath && tgt.DefaultPosition.GetComponent<BoxCollider>().Contains(character.transform.position))
+                var portal = target.GetComponent<Portal>();
+                if (portal && portal.isPath && portal.DefaultPosition.GetComponent<BoxCollider>().Contains(character.transform.position))
                     return true;
                 else
                     return false;
@@ -117,17 +117,17 @@ namespace Renlavex.Actions
             Messenger.Listen += OnStoppedWalking;
         }
 
-        private void OnStoppedWalking(string format)
+        private void OnStoppedWalking(string message)
         {
             if (Status == Status.Running)
             {
-                if (target.Character() && format.Equals(string.Format("input arrived {0} position {1}", character.name, target.name)))
+                if (target.Character() && message.Equals(string.Format("input arrived {0} position {1}", character.name, target.name)))
                 {
                     Succeed();
                     return;
                 }
 
-                if (format.Contains(character.name) && format.ToLower().Contains("stopped walking")
+                if (message.Contains(character.name) && message.ToLower().Contains("stopped walking")
                     && !Locks.IsLocked(character.name, root)
                     && !Locks.IsLocked(target.name, root))
                 {
@@ -162,9 +162,9 @@ namespace Renlavex.Actions
             }
             else if(target.Interactable())
             {
-                var timt = target.Interactable().Arrow(relative);
-                if (timt != null)
-                    transform = timt;
+                var arrow = target.Interactable().Arrow(relative);
+                if (arrow != null)
+                    transform = arrow;
                 else if (target.Entity())
                 {
                     transform = target.Entity().DefaultPosition;
@@ -209,7 +209,6 @@ namespace Renlavex.Actions
                     character.controls.destination = originalTarget.transform;
                     if(character.Standing)
                     {
-                        var curr = character.transform.eulerAngles.y;
                         UpdateRotation(Position(character.transform));
                     }
 

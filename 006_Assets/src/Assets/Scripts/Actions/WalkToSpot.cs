@@ -12,7 +12,7 @@ namespace Renlavex.Actions
     /// Directs a character to walk towards specified coordinates
     /// </summary>
     /// <example>
-    /// WalkTo(John, -5, 1, -3)
+    /// WalkToSpot(John, -5, 1, -3)
     /// </example>
     [Serializable]
     public class WalkToSpot : Action
@@ -89,11 +89,11 @@ namespace Renlavex.Actions
 
         }
 
-        private void OnStoppedWalking(string format)
+        private void OnStoppedWalking(string message)
         {
             if (Status == Status.Running)
             {
-                if (format.Contains(character.name) && format.ToLower().Contains("stopped walking")
+                if (message.Contains(character.name) && message.ToLower().Contains("stopped walking")
                     && !Locks.IsLocked(character.name, root))
                 {
                     if(!reachCondition)
@@ -142,7 +142,6 @@ namespace Renlavex.Actions
 
                     if (character.Standing)
                     {
-                        var curr = character.transform.eulerAngles.y;
                         UpdateRotation(targetObject.transform);
                     }
 
