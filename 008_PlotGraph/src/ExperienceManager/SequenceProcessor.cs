@@ -15,7 +15,7 @@ namespace ExperienceManager
         private Medium.Sequence sequence;
         private Medium.UnityAction current_action;
         private Queue<Medium.UnityAction> actions;
-        private List<Medium.UnityAction> completedActions;
+        private List<Medium.UnityAction> startedActions;
         private bool player;
         private SequenceProcessor(ProcessCore core,
         Action<SequenceProcessor> committed,
@@ -24,7 +24,7 @@ namespace ExperienceManager
             this.state = ProcessorState.None;
             this.OnCompleted = completed;
             this.OnCommitted = committed;
-            completedActions = new List<Medium.UnityAction>();
+            startedActions = new List<Medium.UnityAction>();
         }
 
         public SequenceProcessor(ProcessCore core,
@@ -39,7 +39,7 @@ namespace ExperienceManager
             }
 
             actions = new Queue<Medium.UnityAction>();
-            completedActions = new List<Medium.UnityAction>();
+            startedActions = new List<Medium.UnityAction>();
             foreach (var item in list)
             {
                 var action = new Medium.UnityAction(item.Replace("*", "").Trim(), false);
@@ -134,7 +134,7 @@ namespace ExperienceManager
             if (actions.Count > 0)
             {
                 current_action = actions.Dequeue();
-                completedActions.Add(current_action);
+                startedActions.Add(current_action);
                 if (state == ProcessorState.None)
                     state = ProcessorState.Running;
                 string msg = string.Format("start {0}", current_action.action);
@@ -165,14 +165,14 @@ namespace ExperienceManager
             if (state == ProcessorState.Running)  //failed before commit
             {
                 state = ProcessorState.Completed;
-                if (completedActions.Count > 0)
+                if (startedActions.Count > 0)
                 {
                     //Complete all previous actions ('started')
                     //in reverse order of their start
-                    for (int i = completedActions.Count - 1; i >= 0; i--)
+                    for (int i = startedActions.Count - 1; i >= 0; i--)
                     {
-                        Console.WriteLine("@stopped " + completedActions[i].action);
-                        Console.WriteLine("stop {0}", completedActions[i].action);
+                        Console.WriteLine("@stopped " + startedActions[i].action);
+                        Console.WriteLine("stop {0}", startedActions[i].action);
                         base.Failed();
                     }
                 }

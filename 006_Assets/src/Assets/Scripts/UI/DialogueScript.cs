@@ -154,22 +154,22 @@ namespace Renlavex.UI {
         }
 
         void Generate(string msg) {
-            string link = "";
-            string color = "";
+            string text = "";
+            string key = "";
             if (lines.text.Length > 0) CreateNewLine();
             for (int i = 0; i < msg.Length; i++) {
-                if (msg[i].Equals('[')) { // [color|text]
+                if (msg[i].Equals('[')) { // [key|text]
                     // Write any prior text and reset
-                    if (link.Length > 0) {
-                        AddToLine(link);
-                        link = "";
+                    if (text.Length > 0) {
+                        AddToLine(text);
+                        text = "";
                     }
 
                     i++; // '['
 
-                    // Consume color
+                    // Consume key
                     while (i < msg.Length && !msg[i].Equals('|')) {
-                        color += msg[i++];
+                        key += msg[i++];
                     }
                     i++; // '|'
 
@@ -178,38 +178,38 @@ namespace Renlavex.UI {
                         if (msg[i].Equals('\\') && i + 1 < msg.Length) { // New line
                             i++;
                             if (msg[i].Equals('n')) { // Line feed
-                                AddToLine(color, link);
+                                AddToLine(key, text);
                                 CreateNewLine();
-                                link = "";
+                                text = "";
                                 i++;
                                 continue;
                             }
                         }
-                        link += msg[i++];
+                        text += msg[i++];
                     }
 
-                    if (link.Length > 0) {
-                        AddToLine(color, link);
-                        link = "";
+                    if (text.Length > 0) {
+                        AddToLine(key, text);
+                        text = "";
                     }
-                    color = "";
+                    key = "";
                     continue;
 
                 } else if (msg[i].Equals('\\') && i + 1 < msg.Length) { // New line
                     i++;
                     if (msg[i].Equals('n')) { // Line feed
-                        AddToLine(link);
+                        AddToLine(text);
                         CreateNewLine();
-                        link = "";
+                        text = "";
                         continue;
                     }
                 }
-                link += msg[i];
+                text += msg[i];
             }
 
-            if (link.Length > 0) {
-                AddToLine(link);
-                link = "";
+            if (text.Length > 0) {
+                AddToLine(text);
+                text = "";
             }
         }
 
