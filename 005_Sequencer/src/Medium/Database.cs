@@ -104,19 +104,19 @@ namespace Medium
 
         private ActionSequences GetAll()
         {
-            var d = new ActionSequences(this);
+            var sequences = new ActionSequences(this);
 
-            d.Add(new Sequence("input Open", "Cottage.Door")
+            sequences.Add(new Sequence("input Open", "Cottage.Door")
                 .If(_ => _.lists.Contains("Player", "Medicine".GetString()))
                 .Add((a, _) => Win(_), false));
 
 
-            d.Add(new Sequence("input Open", "Cottage.Door")
+            sequences.Add(new Sequence("input Open", "Cottage.Door")
                 .If(_ => !_.lists.Contains("Player", "Medicine".GetString()))
                 .Add("SetNarration", false, "I have to get my grandmother`s medicine first!".GetString())
                 .Add("ShowNarration", false));
 
-            d.Add(new Sequence("input Selected Start")
+            sequences.Add(new Sequence("input Selected Start")
                 .Add("SetCameraMode", false, "follow")
                 .Add("SetCameraFocus", false, "Player")
                 .Add("HideMenu", false)
@@ -127,47 +127,47 @@ namespace Medium
                 .Add("SetNarration", false, "LEFT click on a highlighted character or object to perform the default action. RIGHT click to choose an action.".GetString())
                 .Add("ShowNarration", false));
 
-            d.Add(new Sequence("input Close Narration")
+            sequences.Add(new Sequence("input Close Narration")
                 .If(_ => _.fluents.IsTrue("GameOver"))
                 .Add("Reset", false));
 
-            d.Add(new Sequence("input Pause")
+            sequences.Add(new Sequence("input Pause")
                 .If(_ => _.fluents.IsTrue("GameOver"))
                 .Add("Reset", false));
 
-            d.Add(new Sequence("input Close Narration")
+            sequences.Add(new Sequence("input Close Narration")
                 .If(_ => _.fluents.IsFalse("GameOver"))
                 .Add("HideNarration", false));
 
-            d.Add(new Sequence("input Close List")
+            sequences.Add(new Sequence("input Close List")
                 .If(_ => _.fluents.IsFalse("GameOver"))
                 .Add("ClearList", false)
                 .Add((a, _) => _.fluents.SetFalse("InventoryOpen"))
                 .Add("HideList", false));
 
-            d.Add(new Sequence("input Key Pause")
+            sequences.Add(new Sequence("input Key Pause")
                 .If(_ => _.fluents.IsFalse("GameOver") && _.fluents.IsTrue("InventoryOpen"))
                 .Add("ClearList", false)
                 .Add((a, _) => _.fluents.SetFalse("InventoryOpen"))
                 .Add("HideList", false));
 
-            d.Add(new Sequence("input Key Pause")
+            sequences.Add(new Sequence("input Key Pause")
                 .If(_ => _.fluents.IsFalse("GameOver") && _.fluents.IsFalse("InventoryOpen"))
                 .Add("HideNarration", false));
 
-            d.Add(new Sequence("input Key Inventory")
+            sequences.Add(new Sequence("input Key Inventory")
                 .If(_ => _.fluents.IsFalse("InventoryOpen"))
                 .Add("ClearList", false)
                 .Add((a, _) => _.lists.GetAddToListActions("Player"), false)
                 .Add("ShowList", true, "Player", "Inventory".GetString())
                 .Add((a, _) => _.fluents.SetTrue("InventoryOpen")));
 
-            d.Add(new Sequence("input Key Inventory")
+            sequences.Add(new Sequence("input Key Inventory")
                 .If(_ => _.fluents.IsTrue("InventoryOpen"))
                 .Add("HideList", false)
                 .Add((a, _) => _.fluents.SetFalse("InventoryOpen")));
 
-            d.Add(new Sequence("Walk", "character", "from", "fromDoor", "toDoor", "to")
+            sequences.Add(new Sequence("Walk", "character", "from", "fromDoor", "toDoor", "to")
                 .If((_, args) => args[0].Equals("Player"))
                 .Add((a, _) => !a[0].Contains("WestEnd") && !a[0].Contains("EastEnd") && !a[0].Contains("Exit") &&
                     !a[1].Contains("WestEnd") && !a[1].Contains("EastEnd") && !a[1].Contains("Exit")
@@ -182,13 +182,13 @@ namespace Medium
                 .Add("EnableInput", false)
             );
 
-            d.Add(new Sequence("Walk", "character", "from", "fromDoor", "toDoor", "to")
+            sequences.Add(new Sequence("Walk", "character", "from", "fromDoor", "toDoor", "to")
                 .If((_, args) => !args[0].Equals("Player"))
                 .Add("WalkTo", false, "character", "fromDoor")
                 .Add((a, _) => $"Exit({a[0]}, {a[1]})", true, "character", "fromDoor")
                 .Add((a, _) => $"Enter({a[0]}, {a[1]})", false, "character", "toDoor"));
 
-            d.Add(new Sequence("Rob", "thief", "item", "owner", "place")
+            sequences.Add(new Sequence("Rob", "thief", "item", "owner", "place")
                 .Add((a, _) => {
                     var actions = new List<string>();
                     if (!a[0].Equals("Player"))
@@ -233,21 +233,21 @@ namespace Medium
                 .Add((a, _) => (a[0].Equals("Player") || a[1].Equals("Player")) ? "EnableInput()" : null, false, "owner", "thief")
                 .Add("SetExpression", false, "owner", "Neutral"));
             
-            d.Add(new Sequence("Rob", "thief", "item", "owner")
+            sequences.Add(new Sequence("Rob", "thief", "item", "owner")
                 .If((_, args) => _.CharacterIsArmed(args[2]))
                 .Add("WalkTo", false, "thief", "owner")
                 .Add((a, _) => $"Draw({a[0]}, {_.lists.Get("name", a[0], "sword", bool.TrueString)})", true, "owner"));
 
-            d.Add(new Sequence("input Rob", "owner")
+            sequences.Add(new Sequence("input Rob", "owner")
                 .If((_, args) => _.CharacterIsArmed(args[0]))
                 .Add("WalkTo", false, "Player", "owner")
                 .Add((a, _) => $"Draw({a[0]}, {_.lists.Get("name", a[0], "sword", bool.TrueString)})", true, "owner"));
 
-            d.Add(new Sequence("input Steal", "item")
+            sequences.Add(new Sequence("input Steal", "item")
                 .Add("SetNarration", false, "You cannot steal this item at this time.".GetString())
                 .Add("ShowNarration", false));
 
-            d.Add(new Sequence("input Rob", "robbed")
+            sequences.Add(new Sequence("input Rob", "robbed")
                 .If((_, args) => _.CharacterIsArmed("Player") && !_.CharacterIsArmed(args[0]))
                 .Add("WalkTo", false, "Player", "robbed")
                 .Add("ClearList", true)
@@ -259,14 +259,14 @@ namespace Medium
                 }, false, "robbed")
                 .Add("ShowList", true, "robbed", "Items to steal".GetString()));
 
-            d.Add(new Sequence("input Trade", "other")
+            sequences.Add(new Sequence("input Trade", "other")
                 .Add("WalkTo", false, "Player", "other")
                 .Add("SetLeft", false, "Player")
                 .Add("SetRight", false, "other")
                 .Add("SetDialog", false, "Take a look at my fine wares!\\n[ShowMerchandise|Ok]\\n[Nevermind|Never mind]")
                 .Add("ShowDialog", true));
 
-            d.Add(new Sequence("input Report", "other")
+            sequences.Add(new Sequence("input Report", "other")
                 .If(_ => playerActions == null || !playerActions.Any(z=>z.Contains("report")))
                 .Add("WalkTo", false, "Player", "other")
                 .Add("SetLeft", false, "Player")
@@ -274,7 +274,7 @@ namespace Medium
                 .Add("SetDialog(\"What is it, young man?\\n[Nevermind|Never mind]\")", false)
                 .Add("ShowDialog", true));
 
-            d.Add(new Sequence("input Report", "other")
+            sequences.Add(new Sequence("input Report", "other")
                 .If(_ => playerActions != null && playerActions.Any(z => z.Contains("report")))
                 .Add("WalkTo", false, "Player", "other")
                 .Add("SetLeft", false, "Player")
@@ -282,14 +282,14 @@ namespace Medium
                 .Add("SetDialog(\"What is it, young man?\\n[Reported|Tell the guard about the bandit]\\n[Nevermind|Never mind]\")", false)
                 .Add("ShowDialog", true));
 
-            d.Add(new Sequence("Report", "character", "other", "target", "place")
+            sequences.Add(new Sequence("Report", "character", "other", "target", "place")
                 .Add((a, _) => a[0].Equals("Player") ? "HideDialog()" : $"WalkTo({a[0]}, {a[1]})", false, "character", "other")
                 .Add("SetExpression", false, "character", "Neutral"));
 
-            d.Add(new Sequence("input Selected Nevermind")
+            sequences.Add(new Sequence("input Selected Nevermind")
                 .Add("HideDialog", false));
 
-            d.Add(new Sequence("input Selected ShowMerchandise")
+            sequences.Add(new Sequence("input Selected ShowMerchandise")
                 .Add("HideDialog", false)
                 .Add("ClearList", false)
                 .Add((a, _) => _.lists.GetAddToListActions(a[0]), false, "Merchant")
@@ -303,7 +303,7 @@ namespace Medium
                 }, false, "Merchant".GetString())
                 .Add("ShowList", true, "Merchant".GetString(), "Merchandise".GetString()));
 
-            d.Add(new Sequence("Buy", "buyer", "item", "Merchant", "price", "place")
+            sequences.Add(new Sequence("Buy", "buyer", "item", "Merchant", "price", "place")
                 .If((_, args) => _.lists.Contains(args[0], args[3]))
                 .Add("WalkTo", false, "buyer", "Merchant".GetString())
                 .Add("SetPosition", true, "item")
@@ -323,32 +323,32 @@ namespace Medium
                 .Add((a, _) => _.icons.DisableAll(a[0]) , false, "item")
                 .Add("Pocket", false, "buyer", "item"));
 
-            d.Add(new Sequence("input Buy", "item")
+            sequences.Add(new Sequence("input Buy", "item")
                 .If((_, args) => !_.lists.Contains("Player", GetItem("PlayerCoin".GetString())) &&
                     !_.lists.Contains("Player", GetItem("BanditCoin".GetString())))
                 .Add("SetNarration", false, "You cannot pay for this item.".GetString())
                 .Add("ShowNarration", true));
 
-            d.Add(new Sequence("input Buy", "item")
+            sequences.Add(new Sequence("input Buy", "item")
                 .If((_, args) => _.lists.Contains("Player", GetItem("PlayerCoin".GetString())) || 
                     _.lists.Contains("Player", GetItem("BanditCoin".GetString())))
                 .Add("SetNarration", false, "You cannot buy this item at this time.".GetString())
                 .Add("ShowNarration", true));
 
-            d.Add(new Sequence("input Buy", "item")
+            sequences.Add(new Sequence("input Buy", "item")
                 .If((_, args) => _.lists.Contains("Player", args[3]))
                 .Add("SetNarration", false, "You cannot buy this item at this time.".GetString())
                 .Add("ShowNarration", true));
 
-            d.Add(new Sequence("Attack", "attacker", "victim", "place")
+            sequences.Add(new Sequence("Attack", "attacker", "victim", "place")
                 .If((_, args) => !_.CharacterIsArmed(args[0]) && _.CharacterIsArmed(args[1]))
                 .Add((a, _) => $"Draw({a[0]}, {_.lists.Get("name", a[0], "sword", bool.TrueString)})", true, "victim"));
 
-            d.Add(new Sequence("input Attack", "victim")
+            sequences.Add(new Sequence("input Attack", "victim")
                 .Add("SetNarration", false, "You cannot attack this person at this time.".GetString())
                 .Add("ShowNarration", true));
 
-            d.Add(new Sequence("Attack", "attacker", "victim", "place")
+            sequences.Add(new Sequence("Attack", "attacker", "victim", "place")
                 .If((_, args) => _.CharacterIsArmed(args[0]))
                 .Add("WalkTo", false, "attacker", "victim")
                 .Add("StopMovement", false, "victim")
@@ -370,7 +370,7 @@ namespace Medium
                 .Add((a, _) => a[0].Equals("Player") ? Lose(_) : (a[1].Equals("Player") ? new List<string>() { "EnableInput()" } : new List<string>()), false, "victim", "attacker"));
 
 
-            d.Add(new Sequence("input Put", "container")
+            sequences.Add(new Sequence("input Put", "container")
                 .Add("WalkTo", false, "Player", "container")
                 .Add("ClearList", true)
                 .Add((a, _) => _.lists.GetAddToListActions(a[0]), false, "Player")
@@ -384,7 +384,7 @@ namespace Medium
                 }, false, "Player")
                 .Add((a, _) => $"ShowList({a[0]}, {a[0]})", false, "Player"));
 
-            d.Add(new Sequence("input Take", "container")
+            sequences.Add(new Sequence("input Take", "container")
                 .Add("WalkTo", false, "Player", "Camp.Chest")
                 .Add("ClearList", true)
                 .Add((a, _) => _.lists.GetAddToListActions(a[0]), false, "Camp.Chest".GetString())
@@ -398,7 +398,7 @@ namespace Medium
                 }, false, "Camp.Chest".GetString())
                 .Add((a, _) => $"ShowList({a[0]}, {"Bandit's Chest".GetString()})", false, "Camp.Chest".GetString()));
 
-            d.Add(new Sequence("take-out", "taker", "item", "container", "place")
+            sequences.Add(new Sequence("take-out", "taker", "item", "container", "place")
                 .Add((a, _) => a[0].Equals("Player") ? "HideList()" : $"WalkTo({a[0]}, {a[1]})", false, "taker", "Camp.Chest")
                 .Add("Take", true, "taker", "item", "Camp.Chest".GetString())
                 .Add("Pocket", false, "taker", "item")
@@ -407,7 +407,7 @@ namespace Medium
                 .Add((a, _) => _.lists.Remove(a[1], _.GetItem(a[0])), "item", "Camp.Chest".GetString())
                 .Add((a, _) => _.icons.DisableAll(a[0]), false, "item"));
 
-            d.Add(new Sequence("put-in", "taker", "item", "container", "place")
+            sequences.Add(new Sequence("put-in", "taker", "item", "container", "place")
                 .Add("HideList", false)
                 .Add((a, _) => _.icons.DisableAll(a[0]), true, "item")
                 .Add((a, _) => _.lists.Add(a[0], _.GetItem(a[1])), "Camp.Chest".GetString(), "item")
@@ -415,15 +415,15 @@ namespace Medium
                 .Add("Put", false, "taker", "item", "Camp.Chest".GetString())
                 .Add((a, _) => _.icons.DisableAll(a[0]), false, "item"));
 
-            d.Add(new Sequence("input Pickup", "item")
+            sequences.Add(new Sequence("input Pickup", "item")
                 .Add("SetNarration", false, "You cannot take this item at this time.".GetString())
                 .Add("ShowNarration", true));
 
-            d.Add(new Sequence("input TakeOut", "item")
+            sequences.Add(new Sequence("input TakeOut", "item")
                 .Add("SetNarration", false, "You cannot take this item at this time.".GetString())
                 .Add("ShowNarration", true));
 
-            d.Add(new Sequence("input Loot", "giver")
+            sequences.Add(new Sequence("input Loot", "giver")
                 .Add("WalkTo", false, "Player", "giver")
                 .Add("ClearList", true)
                 .Add((a, _) => _.fluents.Set("body", a[0]), "giver")
@@ -438,7 +438,7 @@ namespace Medium
                 }, false, "giver")
                 .Add((a, _) => $"ShowList({a[0]}, {a[0]})", false, "giver"));
 
-            d.Add(new Sequence("Loot", "taker", "item", "giver", "place")
+            sequences.Add(new Sequence("Loot", "taker", "item", "giver", "place")
                 .If((_, a) => a[0].Equals("Player"))
                 .Add("HideList", true)
                 .Add("Pickup", false, "taker", "item")
@@ -448,7 +448,7 @@ namespace Medium
                 .Add((a, _) => _.lists.Remove(a[1], _.GetItem(a[0])), "item", "giver")
                 .Add((a, _) => _.icons.DisableAll(a[0]), false, "item", "giver"));
 
-            d.Add(new Sequence("Loot", "taker", "item", "giver", "place")
+            sequences.Add(new Sequence("Loot", "taker", "item", "giver", "place")
                 .If((_, a) => !a[0].Equals("Player"))
                 .Add("WalkTo", false, "taker", "giver")
                 .Add("Pickup", true, "taker", "item")
@@ -458,7 +458,7 @@ namespace Medium
                 .Add((a, _) => _.lists.Remove(a[1], _.GetItem(a[0])), "item", "giver")
                 .Add((a, _) => _.icons.DisableAll(a[0]), false, "item", "giver"));
 
-            d.Add(new Sequence("input Go", "Home.Door")
+            sequences.Add(new Sequence("input Go", "Home.Door")
                 .Add("WalkTo", false, "Player", "Home.Door")
                 .Add("DisableInput", true)
                 .Add((a, _) => _.icons.Disable("Home.Door", "OpenInitial"), false)
@@ -468,23 +468,23 @@ namespace Medium
                 .Add("EnableInput", false)
             );
 
-            d.Add(new Sequence("input Selected Quit")
+            sequences.Add(new Sequence("input Selected Quit")
                 .Add("Quit", false));
 
-            d.Add(new Sequence("input Selected Credits")
+            sequences.Add(new Sequence("input Selected Credits")
                 .Add("ShowCredits", false));
 
-            d.Add(new Sequence("input Close Credits")
+            sequences.Add(new Sequence("input Close Credits")
                 .Add("HideCredits", false));
 
-            d.Add(new Sequence("input OpenInitial", "Home.Door")
+            sequences.Add(new Sequence("input OpenInitial", "Home.Door")
                 .If((_, args) => !_.lists.Contains("Player", GetItem("PlayerCoin".GetString())))
                 .Add("SetLeft", false, "Player")
                 .Add("SetRight", false, "Grandmother".GetString())
                 .Add((a, _) => "SetDialog(Come here before you leave. I have something important to tell you!\\n[Nevermind|Ok])", false)
                 .Add("ShowDialog", true));
 
-            d.Add(new Sequence("input Talk", "Grandmother")
+            sequences.Add(new Sequence("input Talk", "Grandmother")
                 .Add("WalkTo", false, "Player", "Grandmother")
                 .Add("SetLeft", false, "Player")
                 .Add("SetRight", false, "Grandmother")
@@ -492,7 +492,7 @@ namespace Medium
                 .Add("ShowDialog", true)
                 .Add((a, _) => this.icons.DisableAll("Grandmother"), false));
 
-            d.Add(new Sequence("input Selected Grandma")
+            sequences.Add(new Sequence("input Selected Grandma")
                 .If(_ => _.lists.Contains("Grandmother".GetString(), GetItem("PlayerCoin".GetString())))
                 .Add("HideDialog", true)
                 .Add((a, _) => _.icons.DisableAll("PlayerCoin".GetString()), false)
@@ -505,7 +505,7 @@ namespace Medium
                 .Add("SetNarration", false, "You received a coin from your grandmother. You can press i to view your inventory.".GetString())
                 .Add("ShowNarration", false));
 
-            d.Add(new Sequence("input Key Shortcut")
+            sequences.Add(new Sequence("input Key Shortcut")
                 .If(_=> _.lists.Contains("Grandmother".GetString(), GetItem("PlayerCoin".GetString())))
                 .Add((a, _) => _.icons.DisableAll("PlayerCoin".GetString()), false)
                 .Add((a, _) => _.lists.Remove("Grandmother".GetString(), GetItem("PlayerCoin".GetString())))
@@ -514,7 +514,7 @@ namespace Medium
                 .Add((a, _) => _.icons.Enable("Home.Door", "Go", "exit", "Go to the cottage".GetString(), true), false)
                 .Add("SetNarration", false, "You received a coin from your grandmother. You can press i to view your inventory.".GetString()));
 
-            return d;
+            return sequences;
         }
 
         public List<string> Update(List<string> list)

@@ -33,9 +33,9 @@ namespace Renlavex.UI
         void Start()
         {
             uiManager = this;
-            var prefabs = gameObject.Find("FadeScreen", "Narration");
-            fadeScreen = prefabs[0];
-            narration = prefabs[1];
+            var children = gameObject.Find("FadeScreen", "Narration");
+            fadeScreen = children[0];
+            narration = children[1];
             dialog = GetComponentInChildren<DialogueScript>(true);
             list = GetComponentInChildren<ListScript>(true);
             radialMenu = GetComponentInChildren<RadialMenuScript>(true);
