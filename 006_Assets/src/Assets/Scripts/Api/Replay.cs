@@ -86,9 +86,9 @@ namespace Renlavex.Api
                         {
                             if (entries[index].action.StartsWith("Player arrived"))
                                 arrivedMsg = entries[index];
-                            string[] msg = GetCorddinates(entries[index].action).Select(z => z.ToString()).ToArray();
-                            ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", msg));
-                            string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", msg);
+                            string[] coordinates = GetCoordinates(entries[index].action).Select(z => z.ToString()).ToArray();
+                            ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", coordinates));
+                            string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", coordinates);
                             ConsoleExperienceManager.Console.WriteLine("@Waiting for: " + succeeded);
                             while (!console.Contains(succeeded)) { }
                             ConsoleExperienceManager.Console.WriteLine("@Received for: " + succeeded);
@@ -100,9 +100,9 @@ namespace Renlavex.Api
                     {
                         if (entry != arrivedMsg)
                         {
-                            string[] msg = GetCorddinates(entry.action).Select(z => z.ToString()).ToArray();
-                            ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", msg));
-                            string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", msg);
+                            string[] coordinates = GetCoordinates(entry.action).Select(z => z.ToString()).ToArray();
+                            ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", coordinates));
+                            string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", coordinates);
                             ConsoleExperienceManager.Console.WriteLine("@Waiting for: " + succeeded);
                             while (!console.Contains(succeeded)) { }
                             ConsoleExperienceManager.Console.WriteLine("@Received for: " + succeeded);
@@ -164,14 +164,14 @@ namespace Renlavex.Api
             return command;
         }
 
-        private List<float> GetCorddinates(string log)
+        private List<float> GetCoordinates(string log)
         {
             List<float> floats = new List<float>();
-            MatchCollection regex = Regex.Matches(log, @"[^\(\),]+");
-            for (int i = 0; i < regex.Count; i++)
+            MatchCollection matches = Regex.Matches(log, @"[^\(\),]+");
+            for (int i = 0; i < matches.Count; i++)
             {
                 float point = 0;
-                if (float.TryParse(regex[i].Value, out point))
+                if (float.TryParse(matches[i].Value, out point))
                 {
                     floats.Add(point);
                 }
