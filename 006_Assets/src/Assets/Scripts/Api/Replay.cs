@@ -24,16 +24,14 @@ namespace Renlavex.Api
         private void Main()
         { // Read all lines.
             console = ArrayList.Synchronized(new ArrayList());
-            Thread thread = new Thread(Start);
-            thread.Start();
+            new Thread(Start).Start();
             while (true)
                 console.Add(ConsoleExperienceManager.Console.ReadLine());
         }
 
         private bool TimeDifference(DateTime previous, TimeSpan span)
         {
-            var difference = DateTime.Now.Subtract(previous);
-            return difference >= span;
+            return DateTime.Now.Subtract(previous) >= span;
         }
         private void Start()
         {
