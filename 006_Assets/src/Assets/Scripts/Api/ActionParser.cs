@@ -39,7 +39,7 @@ namespace Renlavex.Api
                     {
                         break;
                     }
-                    name += actionString[i].ToString();
+                    name += actionString[i];
                 }
                 i++;
                 for (; i < actionString.Length; i++)
@@ -59,7 +59,7 @@ namespace Renlavex.Api
                         {
                             if (actionString[i].Equals('\\') && i < actionString.Length - 1)
                             {
-                                arguments[arguments.Count - 1] += actionString[i].ToString();
+                                arguments[arguments.Count - 1] += actionString[i];
                                 i++;
                             }
                             else if (actionString[i].Equals('"')) 
@@ -67,7 +67,7 @@ namespace Renlavex.Api
                                 break;
                                 
                             }
-                            arguments[arguments.Count - 1] += actionString[i].ToString();
+                            arguments[arguments.Count - 1] += actionString[i];
                             i++;
                         }
                         while (i < actionString.Length && !actionString[i].Equals(','))
@@ -83,7 +83,7 @@ namespace Renlavex.Api
                             {
                                 break;
                             }
-                            arguments[arguments.Count - 1] += actionString[i].ToString();
+                            arguments[arguments.Count - 1] += actionString[i];
                             i++;
                         }
                     }
