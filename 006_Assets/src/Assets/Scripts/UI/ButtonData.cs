@@ -103,13 +103,13 @@ namespace Renlavex.UI {
                         titleText.text = name;
                 if (renderDetail!=null) { // Has focus image
                     renderDetail.enabled = true;
-                    GameObject gameObject = Place.Find(name);
+                    GameObject target = Place.Find(name);
 
-                    if (gameObject.Item()) { // Item, draw image
-                        UnityEngine.Graphics.Blit(gameObject.Item().image, (RenderTexture)renderDetail.texture);
+                    if (target.Item()) { // Item, draw image
+                        UnityEngine.Graphics.Blit(target.Item().image, (RenderTexture)renderDetail.texture);
                     }
                     else { // Entity, draw renderer
-                        gameObject.Entity().Icon.GetComponent<FocusCamera>().RenderSnapshot((RenderTexture)renderDetail.texture);
+                        target.Entity().Icon.GetComponent<FocusCamera>().RenderSnapshot((RenderTexture)renderDetail.texture);
                     }
                 }
 
