@@ -14,8 +14,8 @@ namespace Renlavex.UI {
             if (menu.GetTitle()!=title.text) title.text = menu.GetTitle();
         }
 
-        public void SetContent(string target) {
-            content.text = target.Replace("\\n","\n");
+        public void SetContent(string text) {
+            content.text = text.Replace("\\n","\n");
         }
     }
 }

@@ -26,8 +26,8 @@ namespace Renlavex.UI {
             ActionManager.WriteLine("input Selected Quit", false);
         }
 
-        internal void SetTitle(string target) {
-            title.text = target;
+        internal void SetTitle(string text) {
+            title.text = text;
         }
 
         internal void UpdateMenu() {
