@@ -217,7 +217,7 @@ namespace Renlavex.Extensions
 
         public static void Banish(this GameObject gameobject)
         {
-            gameobject.transform.SetParent(GameObject.Find("Limbo").transform);
+            gameobject.transform.SetParent(GameObject.Find(Entities.Place.LimboString).transform);
             gameobject.transform.localPosition = new Vector3();
             gameobject.transform.localRotation = new Quaternion();
         }
@@ -245,7 +245,7 @@ namespace Renlavex.Extensions
 
         public static void Banish(this Transform transform)
         {
-            transform.SetParent(GameObject.Find("Limbo").transform);
+            transform.SetParent(GameObject.Find(Entities.Place.LimboString).transform);
             transform.localPosition = new Vector3();
         }
 
