@@ -31,8 +31,8 @@ namespace Renlavex.Entities
 
         private void OnTriggerStay(Collider other)
         {
-            var c = other.GetComponentInParent<Character>();
-            if (c && !collided.Contains(c.name))
+            var character = other.GetComponentInParent<Character>();
+            if (character && !collided.Contains(character.name))
             {
                 OnTriggerEnter(other);
             }

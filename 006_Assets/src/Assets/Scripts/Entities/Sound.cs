@@ -46,9 +46,9 @@ namespace Renlavex.Entities
         internal bool Stop(string sound)
         {
             sources = sources.Where(z => z != null).ToList();
-            var s = sources.FirstOrDefault(z => z.clip.name.ToUpper().Equals(sound.ToUpper()));
-            if(s)
-                Destroy(s);
+            var source = sources.FirstOrDefault(z => z.clip.name.ToUpper().Equals(sound.ToUpper()));
+            if(source)
+                Destroy(source);
             else
                 return false;
 
