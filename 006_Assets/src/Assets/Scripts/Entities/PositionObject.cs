@@ -92,18 +92,17 @@ namespace Renlavex.Entities
 
         private void Teleport(GameObject location, GameObject position = null)
         {
-            Transform t = null;
-            t = FindPosition(location, ref position);
+            Transform t = FindPosition(location, ref position);
             if (!t)
             {
                 target.Banish();
                 return;
             }
 
-            Character c = target.Character();
-            if (c)
+            Character character = target.Character();
+            if (character)
             {
-                c.StandUp();
+                character.StandUp();
             }
 
             target.transform.position = t.position;
