@@ -18,10 +18,10 @@ namespace Renlavex.Entities
             }
         }
 
-        public void AddEvent(AnimationEvent evt, string clipName, System.Action result)
+        public void AddEvent(AnimationEvent evt, string clipName, System.Action callback)
         {
             evt.functionName = "NewEvent";
-            onEvent = result;
+            onEvent = callback;
             AnimationClip clip = GetComponent<Animator>().GetAnimationClip(clipName);
             if (!clip.events.Any(z => z.stringParameter.Equals(evt.stringParameter)))
                 clip.AddEvent(evt);

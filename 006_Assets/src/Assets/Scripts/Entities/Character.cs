@@ -110,9 +110,9 @@ namespace Renlavex.Entities
         public void StandUp(System.Action onFinish = null)
         {
             occupiedPosition = null;
-            Animate(Animations.Getup, a =>
+            Animate(Animations.Getup, exitEvent =>
             {
-                if (a == CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished)
+                if (exitEvent == CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished)
                 {
                     Standing = true;
                     if (onFinish != null) onFinish();
