@@ -115,20 +115,20 @@ namespace Renlavex.Entities
             return hairStyles.Any(z => z.style.ToString().Equals(hairStyle));
         }
 
-        public void Set(Outfits name)
+        public void Set(Outfits outfit)
         {
             Hide(activeOutfit);
-            foreach (GameObject gameObject in outfits.First(z => z.outfit.Equals(name)).gameObjects)
+            foreach (GameObject gameObject in outfits.First(z => z.outfit.Equals(outfit)).gameObjects)
             {
                 gameObject.SetActive(true);
             }
-            activeOutfit = name;
+            activeOutfit = outfit;
             Set(activeHairStyle);
         }
 
-        public void Set(HairStyles name)
+        public void Set(HairStyles hairStyle)
         {
-            HairGroup style = hairStyles.First(z => z.style.Equals(name));
+            HairGroup style = hairStyles.First(z => z.style.Equals(hairStyle));
             List<string> priestCover = new List<string>();
             priestCover.Add("priest");
             priestCover.Add("warlock");
@@ -139,7 +139,7 @@ namespace Renlavex.Entities
             {
                 Hide(activeHairStyle);
                 HideFacialHair();
-                activeHairStyle = name;
+                activeHairStyle = hairStyle;
             }
             else
             {
@@ -160,7 +160,7 @@ namespace Renlavex.Entities
                     hairPiece.SetActive(true);
                 }
                 SetColor(SetHairColor.GetColor(activeColor), activeColor);
-                activeHairStyle = name;
+                activeHairStyle = hairStyle;
             }
         }
 
