@@ -139,14 +139,13 @@ namespace Renlavex.Controls
                 ActionManager.WriteLine(string.Format("input Key {0}", keys[UnityEngine.Input.inputString]), false);
             }
             else if (UnityEngine.Input.GetKeyUp(KeyCode.Escape))
-                ActionManager.WriteLine(string.Format("input Key Pause"), false);
+                ActionManager.WriteLine("input Key Pause", false);
         }
 
         private void ManageClick(bool mouselook, bool leftClick = true)
         {
             RaycastHit hit;
-            Camera cam = CameraControl.MainCamera;
-            Ray ray = cam.ScreenPointToRay(UnityEngine.Input.mousePosition);
+            Ray ray = CameraControl.MainCamera.ScreenPointToRay(UnityEngine.Input.mousePosition);
             if (Physics.Raycast(ray, out hit))
             {
                 if (!IsInteractable(leftClick, hit.transform.gameObject))
