@@ -30,7 +30,7 @@ namespace Renlavex.Actions
 		protected override void OnStart()
 		{
 			CameraControl.mostRecentTransition = this;
-			CameraControl.Subscribe += transitionStopped = () => { if (Status == Status.Running) Succeed(); };
+			CameraControl.TransitionStopped += transitionStopped = () => { if (Status == Status.Running) Succeed(); };
 			CameraControl.OnCut().AddListener(Cut);
 			CameraControl.OnBlend().AddListener(Blend);
 			CameraControl.Target = target.Entity();
@@ -62,7 +62,7 @@ namespace Renlavex.Actions
 		{
 			CameraControl.OnCut().RemoveListener(Cut);
 			CameraControl.OnBlend().RemoveListener(Blend);
-			CameraControl.Subscribe -= transitionStopped;
+			CameraControl.TransitionStopped -= transitionStopped;
 			if (CameraControl.mostRecentTransition == this) CameraControl.mostRecentTransition = null;
 		}
 
@@ -70,7 +70,7 @@ namespace Renlavex.Actions
 		{
 			CameraControl.OnCut().RemoveListener(Cut);
 			CameraControl.OnBlend().RemoveListener(Blend);
-			CameraControl.Subscribe -= transitionStopped;
+			CameraControl.TransitionStopped -= transitionStopped;
 			CameraControl.StopTransition();
 		}
 	}

@@ -23,7 +23,7 @@ namespace Renlavex.Actions {
 
         protected override void OnStart() {
             CameraControl.mostRecentTransition = this;
-            CameraControl.Subscribe += transitionStopped = () => { if (Status == Status.Running) Succeed(); };
+            CameraControl.TransitionStopped += transitionStopped = () => { if (Status == Status.Running) Succeed(); };
             CameraControl.OnCut().AddListener(Cut);
             CameraControl.OnBlend().AddListener(Blend);
             if (mode == "track") CameraControl.Mode = CameraControl.CameraMode.Track;
@@ -48,14 +48,14 @@ namespace Renlavex.Actions {
         protected override void OnSucceed() {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
-            CameraControl.Subscribe -= transitionStopped;
+            CameraControl.TransitionStopped -= transitionStopped;
             if (CameraControl.mostRecentTransition == this) CameraControl.mostRecentTransition = null;
         }
 
         protected override void OnStop() {
             CameraControl.OnCut().RemoveListener(Cut);
             CameraControl.OnBlend().RemoveListener(Blend);
-            CameraControl.Subscribe -= transitionStopped;
+            CameraControl.TransitionStopped -= transitionStopped;
             CameraControl.StopTransition();
         }
     }

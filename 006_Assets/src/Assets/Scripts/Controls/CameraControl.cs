@@ -35,7 +35,7 @@ namespace Renlavex.Controls
 
         Place currentTargetPlace;
 
-        public static System.Action Subscribe;
+        public static System.Action TransitionStopped;
 
         public void OnValidate()
         {
@@ -148,7 +148,7 @@ namespace Renlavex.Controls
         {
             instance.brain.enabled = false;
             instance.brain.enabled = true;
-            Subscribe?.Invoke();
+            TransitionStopped?.Invoke();
         }
 
         internal static float GetBlendDuration()
