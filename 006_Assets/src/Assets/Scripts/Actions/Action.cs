@@ -28,7 +28,7 @@ namespace Renlavex.Actions
             root = this;
             Arguments = arguments;
             if (ArgumentCount > arguments.Length)
-                throw new ActionArgumentException(this, this?.ToString() + " must have " + ArgumentCount + " arguments.");
+                throw new ActionArgumentException(this, ToString() + " must have " + ArgumentCount + " arguments.");
             var constructor = this.GetType().GetConstructors().FirstOrDefault();
             Type[] types = ((ArgumentsAttribute)constructor?.GetCustomAttributes(true).FirstOrDefault())?.Get();
             if (types != null)
@@ -88,20 +88,20 @@ namespace Renlavex.Actions
         public override string ToString()
         {
             if (String != null) return String;
-            string r = Name + "(";
+            string text = Name + "(";
             if (Arguments != null)
             {
                 for (int i = 0; i < Arguments.Length; i++)
                 {
                     if (i != 0)
-                        r += ", ";
+                        text += ", ";
                     if (Arguments[i] != null && Arguments[i].Contains(" "))
-                        r += string.Format("\"{0}\"", Arguments[i]);
+                        text += string.Format("\"{0}\"", Arguments[i]);
                     else
-                        r += Arguments[i];
+                        text += Arguments[i];
                 }
             }
-            return r + ")";
+            return text + ")";
         }
         internal void Start()
         {
