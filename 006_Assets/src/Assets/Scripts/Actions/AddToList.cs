@@ -36,7 +36,7 @@ namespace Renlavex.Actions
 
             if (list)
             {
-                GameObject obj = list.GetComponent<ListScript>().Add(this.objName, this.description);
+                GameObject entry = list.Add(this.objName, this.description);
                 var target = Place.Find(this.objName);
                 if (target != null)
                 {
@@ -47,7 +47,7 @@ namespace Renlavex.Actions
                         var buttons = interactable.GetButtons(out selected);
                         foreach (Interactable.Button button in buttons)
                         {
-                            obj.Interactable().Enable(button.name, button.icon, button.description, button.name == selected);
+                            entry.Interactable().Enable(button.name, button.icon, button.description, button.name == selected);
                         }
                     }
                 }

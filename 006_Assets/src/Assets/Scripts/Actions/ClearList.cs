@@ -21,7 +21,7 @@ namespace Renlavex.Actions
 
             if (list)
             {
-                list.GetComponent<ListScript>().Clear();
+                list.Clear();
             }
 
             Succeed();
