@@ -117,8 +117,8 @@ namespace Renlavex.Actions
             this.character = Place.Find(characterName).Character();
             if (this.animation == Character.Animations.Die)
             {
-                var cust = character.GetComponentInChildren<Customization>();
-                cust.closeEyes();
+                var customization = character.GetComponentInChildren<Customization>();
+                customization.closeEyes();
             }
         }
 

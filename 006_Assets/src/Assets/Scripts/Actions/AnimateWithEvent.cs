@@ -13,7 +13,7 @@ namespace Renlavex.Actions
     public class AnimateWithEvent : Subaction
     {
         /// <summary>
-        /// Animation triggered
+        /// Action triggered
         /// </summary>
         private Action action;
 
