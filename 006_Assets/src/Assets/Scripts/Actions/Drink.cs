@@ -15,19 +15,19 @@ namespace Renlavex.Actions
 
         protected override List<Action> GetActions()
         {
-            string sitter = Arguments[0];
+            string character = Arguments[0];
             
             var actions = new List<Action>();
 
             actions.Add(new Using(new Sequence(
-                new DisableTargetInput(sitter),
+                new DisableTargetInput(character),
                 new Animate(
-                    sitter,
+                    character,
                     Character.Animations.Drink,
                     CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished
                     ),
-                new EnableTargetInput(sitter)),
-            sitter));
+                new EnableTargetInput(character)),
+            character));
 
             return actions;
         }
