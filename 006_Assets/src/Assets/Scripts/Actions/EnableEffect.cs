@@ -17,9 +17,9 @@ namespace Renlavex.Actions {
         public EnableEffect(params string[] args) : base(args) {}
 
         protected override void OnCreate(Transform effectPosition) {
-            var ps = effectObject.GetComponentsInChildren<ParticleSystem>();
-            foreach (var item in ps) {
-                var main = item.main;
+            var particleSystems = effectObject.GetComponentsInChildren<ParticleSystem>();
+            foreach (var particleSystem in particleSystems) {
+                var main = particleSystem.main;
                 main.loop = true;
             }
         }

@@ -54,7 +54,7 @@ namespace Renlavex.Actions
 
         internal static string soundNotPlaying(string sound)
         {
-            return string.Format("Failed to stop {0}. The specified sound is not playing.", sound.ToString());
+            return string.Format("Failed to stop {0}. The specified sound is not playing.", sound);
         }
 
         internal static string FailedToParse(string actionString)
