@@ -2,8 +2,7 @@ using System;
 
 namespace Renlavex.Actions
 {
-    interface
-        IOptional
+    interface IOptional
     {
         Type Get();
     }

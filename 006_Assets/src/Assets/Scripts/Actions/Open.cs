@@ -49,8 +49,7 @@ namespace Renlavex.Actions
             this.furniture = Place.Find(this.Arguments[0]).GetComponent<Furniture>();
             if (this.furniture.HasAnimation)
             {
-                double time = this.furniture.Open(()=>Succeed());
-                timeOut = Time.time + (float)time;
+                timeOut = Time.time + (float)this.furniture.Open(()=>Succeed());
             }
             else
             {
