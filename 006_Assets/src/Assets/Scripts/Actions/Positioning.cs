@@ -88,8 +88,7 @@ namespace Renlavex.Actions
         {
             this.target = Place.Find(this.name);
             this.SetOrigin();
-            var dest = this.SetDestination();
-            this.positioning = new PositionObject(this.target, dest, this.hand);
+            this.positioning = new PositionObject(this.target, this.FindDestination(), this.hand);
             this.positioning.Handle();
 
             //used for event completion manager
@@ -98,10 +97,10 @@ namespace Renlavex.Actions
         }
 
         /// <summary>
-        /// Sets the destination.
+        /// Finds the destination.
         /// </summary>
         /// <returns>Target game object</returns>
-        private GameObject SetDestination()
+        private GameObject FindDestination()
         {
             GameObject dest = null;
             if (this.position != null) dest = Place.Find(this.position);
