@@ -32,8 +32,7 @@ namespace Renlavex.Actions
                 switch (sequence.Status)
                 {
                     case Status.Ready:
-                        var passed = Locks.Lock(this, this.root, objectsToLock);
-                        if (passed)
+                        if (Locks.Lock(this, this.root, objectsToLock))
                         {
                             sequence.root = this.root;
                             sequence.Start();
