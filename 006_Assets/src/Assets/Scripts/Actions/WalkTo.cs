@@ -66,8 +66,7 @@ namespace Renlavex.Actions
         {
             get
             {
-                var d = Vector3.Distance(ZeroY(character.transform.position), ZeroY(Position(character.transform).position));
-                return (d < threshold);
+                return Vector3.Distance(ZeroY(character.transform.position), ZeroY(Position(character.transform).position)) < threshold;
             }
         }
 

@@ -49,8 +49,7 @@ namespace Renlavex.Actions
         {
             get
             {
-                var d = Vector3.Distance(character.transform.position, target);
-                return (d < DISTANCETHRESHOLD);
+                return Vector3.Distance(character.transform.position, target) < DISTANCETHRESHOLD;
             }
         }
         bool listening = false;
