@@ -171,7 +171,6 @@ namespace Renlavex.Actions {
             targetRotation = new Quaternion(0, targetRotation.y, 0, targetRotation.w);
             var delta = Mathf.Min(6 * Time.deltaTime, 1f);
             character.transform.rotation = Quaternion.Lerp(character.transform.rotation, targetRotation, delta);
-            return;
         }
 
 

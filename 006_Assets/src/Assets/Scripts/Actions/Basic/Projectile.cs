@@ -16,7 +16,7 @@ namespace Renlavex.Actions.Basic {
         private AnimationCurveInstance curve;
         private GameObject projectile;
         private GameObject source, target;
-        private float t = 0;
+        private float elapsedTime = 0;
 
         private const float speed = 1f;
         private const float originY = 1.13f;
@@ -65,8 +65,8 @@ namespace Renlavex.Actions.Basic {
                         Succeed();
                     }
                     else if (source && target && projectile) {
-                        t += Time.deltaTime;
-                        float amount = t * speed;
+                        elapsedTime += Time.deltaTime;
+                        float amount = elapsedTime * speed;
                         projectile.transform.position = Vector3.Lerp(Adjust(source.transform.position), Adjust(target.transform.position), curve.Evaluate(amount));
                     }
               }
