@@ -50,18 +50,18 @@ namespace Renlavex.Actions
 
             // Set bodyskin color
             GameObject skinObject = character.gameObject.FindRecursive("Skin*");
-            foreach (var item in skinObject.GetComponent<Renderer>().materials)
+            foreach (var material in skinObject.GetComponent<Renderer>().materials)
             {
-                if (item.name.Contains("Body_Skin"))
-                    item.color = color;
+                if (material.name.Contains("Body_Skin"))
+                    material.color = color;
             }
 
             // Set naked skin color
             GameObject nakedObject = character.gameObject.FindRecursive("Naked*");
-            foreach (var item in nakedObject.GetComponent<Renderer>().materials)
+            foreach (var material in nakedObject.GetComponent<Renderer>().materials)
             {
-                if (item.name.Contains("Body_Skin"))
-                    item.color = color;
+                if (material.name.Contains("Body_Skin"))
+                    material.color = color;
             }
         }
 
