@@ -9,7 +9,7 @@ namespace Renlavex.Actions
     /// Changes the hair style of a character
     /// </summary>
     /// <example>
-    /// SetHairStyle(John, LongSide1_red)
+    /// SetHairStyle(John, Ponytail)
     /// </example>
     public class SetHairStyle : Action
     {
